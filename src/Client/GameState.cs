@@ -1223,7 +1223,7 @@ namespace TheInfiniteBlack.Library.Client
             sb.Append(" for ");
             // Deconstruct shows a reward-point payout to up to five decimals. Every other
             // engineering type shows a BlackDollar cost.
-            if (type == EngineeringType.Deconstruct)
+            if (type == EngineeringType.DECONSTRUCT)
             {
                 sb.Append(item.DeconstructRewardPointValue.ToString("#,#.#####"));
                 sb.Append(" :REWARD points");

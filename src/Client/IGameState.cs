@@ -1,0 +1,27 @@
+using TheInfiniteBlack.Library.Client.Settings;
+using TheInfiniteBlack.Library.Entities;
+
+namespace TheInfiniteBlack.Library.Client
+{
+    /// <summary>
+    /// The part of GameState that client objects reach through their State.
+    /// </summary>
+    public interface IGameState
+    {
+        IUserInterface UI { get; }
+        Ship MyShip { get; }
+        CombatEntity MyAttackTarget { get; }
+        CombatEntity MyFollowTarget { get; }
+        long WorldTimeMS { get; }
+        AccountSettings MySettings { get; }
+        ClientBuyables Buyables { get; }
+        AllianceCollection Alliances { get; }
+        EntityCollection Entities { get; }
+
+        void DoAttack(CombatEntity target);
+        void DoFollow(CombatEntity target);
+        void DoRepair(PlayerCombatEntity target);
+        void DoRepairWith(StarPort starport);
+        void DoLoot(CargoEntity target);
+    }
+}

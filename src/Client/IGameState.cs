@@ -1,5 +1,6 @@
 using TheInfiniteBlack.Library.Client.Settings;
 using TheInfiniteBlack.Library.Entities;
+using TheInfiniteBlack.Library.Network;
 
 namespace TheInfiniteBlack.Library.Client
 {
@@ -17,6 +18,9 @@ namespace TheInfiniteBlack.Library.Client
         ClientBuyables Buyables { get; }
         AllianceCollection Alliances { get; }
         EntityCollection Entities { get; }
+        Sector MyLoc { get; }
+        TimeComponent MoveCooldown { get; }
+        INetwork Net { get; }
 
         void DoAttack(CombatEntity target);
         void DoFollow(CombatEntity target);

@@ -1,0 +1,13 @@
+using TheInfiniteBlack.Library.Entities;
+
+namespace TheInfiniteBlack.Library.Network.Requests {
+	/// <summary>Request -35: Buys a ship.</summary>
+	public static class RequestBuyShip {
+		public static INetworkData Create(ShipClass ship, bool blackDollars) {
+			var buffer = new RequestBuffer(-35, 2);
+			buffer.Write((sbyte)ship);
+			buffer.Write(blackDollars);
+			return buffer;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace TheInfiniteBlack.Library.Network.Requests {
+	/// <summary>Request -13: Develops a target with black dollars.</summary>
+	public static class RequestDevelopBlackDollars {
+		public static INetworkData Create(int targetId, int blackDollars) {
+			var buffer = new RequestBuffer(-13, 8);
+			buffer.Write(targetId);
+			buffer.Write(blackDollars);
+			return buffer;
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using TheInfiniteBlack.Library.Entities;
+
+namespace TheInfiniteBlack.Library.Network.Requests {
+	/// <summary>Request -12: Develops a target with a resource.</summary>
+	public static class RequestDevelopResources {
+		public static INetworkData Create(int targetId, ResourceType resource) {
+			var buffer = new RequestBuffer(-12, 5);
+			buffer.Write(targetId);
+			buffer.Write((sbyte)resource);
+			return buffer;
+		}
+	}
+}

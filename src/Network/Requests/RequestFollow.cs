@@ -1,0 +1,12 @@
+using TheInfiniteBlack.Library.Entities;
+
+namespace TheInfiniteBlack.Library.Network.Requests {
+	/// <summary>Request -5: Follows a target; a null target stops following.</summary>
+	public static class RequestFollow {
+		public static INetworkData Create(CombatEntity target) {
+			var buffer = new RequestBuffer(-5, 4);
+			buffer.Write(target == null ? int.MinValue : target.ID);
+			return buffer;
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace TheInfiniteBlack.Library.Network.Requests {
+	/// <summary>Request -39: Asks for an entity's inventory.</summary>
+	public static class RequestInventory {
+		public static INetworkData Create(int entityId) {
+			var buffer = new RequestBuffer(-39, 4);
+			buffer.Write(entityId);
+			return buffer;
+		}
+	}
+}

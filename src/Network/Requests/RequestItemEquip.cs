@@ -1,0 +1,12 @@
+using TheInfiniteBlack.Library.Items;
+
+namespace TheInfiniteBlack.Library.Network.Requests {
+	/// <summary>Request -26: Equips an item.</summary>
+	public static class RequestItemEquip {
+		public static INetworkData Create(EquipmentItem item) {
+			var buffer = new RequestBuffer(-26, 32);
+			item.Write(buffer);
+			return buffer;
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using TheInfiniteBlack.Library.Items;
+
+namespace TheInfiniteBlack.Library.Network.Requests {
+	/// <summary>Request -18: Jettisons an item.</summary>
+	public static class RequestItemJettison {
+		public static INetworkData Create(EquipmentItem item) {
+			var buffer = new RequestBuffer(-18, 32);
+			item.Write(buffer);
+			return buffer;
+		}
+	}
+}

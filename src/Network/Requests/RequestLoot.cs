@@ -1,0 +1,12 @@
+using TheInfiniteBlack.Library.Entities;
+
+namespace TheInfiniteBlack.Library.Network.Requests {
+	/// <summary>Request -6: Loots a cargo drop.</summary>
+	public static class RequestLoot {
+		public static INetworkData Create(CargoEntity target) {
+			var buffer = new RequestBuffer(-6, 4);
+			buffer.Write(target == null ? int.MinValue : target.ID);
+			return buffer;
+		}
+	}
+}

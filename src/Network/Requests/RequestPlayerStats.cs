@@ -1,0 +1,10 @@
+namespace TheInfiniteBlack.Library.Network.Requests {
+	/// <summary>Request -40: Asks for a player's stats.</summary>
+	public static class RequestPlayerStats {
+		public static INetworkData Create(int playerId) {
+			var buffer = new RequestBuffer(-40, 4);
+			buffer.Write(playerId);
+			return buffer;
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using TheInfiniteBlack.Library.Entities;
+
+namespace TheInfiniteBlack.Library.Network.Requests {
+	/// <summary>Request -16: Sells resources at the star port.</summary>
+	public static class RequestResourceSell {
+		public static INetworkData Create(ResourceType resource, sbyte amount) {
+			var buffer = new RequestBuffer(-16, 2);
+			buffer.Write((sbyte)resource);
+			buffer.Write(amount);
+			return buffer;
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace TheInfiniteBlack.Library.Network.Requests {
+	/// <summary>Request -37: Sets the corporation's ship color.</summary>
+	public static class RequestSetCorpShipColor {
+		public static INetworkData Create(sbyte color) {
+			var buffer = new RequestBuffer(-37, 1);
+			buffer.Write(color);
+			return buffer;
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace TheInfiniteBlack.Library.Network.Requests {
+	/// <summary>Request -36: Sets the garrison's technology.</summary>
+	public static class RequestSetTechnology {
+		public static INetworkData Create(Technology tech) {
+			var buffer = new RequestBuffer(-36, 17);
+			tech.Write(buffer);
+			return buffer;
+		}
+	}
+}

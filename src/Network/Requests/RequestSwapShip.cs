@@ -1,0 +1,12 @@
+using TheInfiniteBlack.Library.Entities;
+
+namespace TheInfiniteBlack.Library.Network.Requests {
+	/// <summary>Request -33: Changes to another owned ship.</summary>
+	public static class RequestSwapShip {
+		public static INetworkData Create(ShipClass ship) {
+			var buffer = new RequestBuffer(-33, 1);
+			buffer.Write((sbyte)ship);
+			return buffer;
+		}
+	}
+}

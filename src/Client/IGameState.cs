@@ -16,16 +16,22 @@ namespace TheInfiniteBlack.Library.Client
         long WorldTimeMS { get; }
         AccountSettings MySettings { get; }
         ClientBuyables Buyables { get; }
+        PlayerCollection Players { get; }
+        CorporationCollection Corporations { get; }
         AllianceCollection Alliances { get; }
         EntityCollection Entities { get; }
         Sector MyLoc { get; }
         TimeComponent MoveCooldown { get; }
         INetwork Net { get; }
+        LoginRequest Login { get; }
+        ClientPlayer MyPlayer { get; }
+        ClientBank Bank { get; }
 
         void DoAttack(CombatEntity target);
         void DoFollow(CombatEntity target);
         void DoRepair(PlayerCombatEntity target);
         void DoRepairWith(StarPort starport);
         void DoLoot(CargoEntity target);
+        void DoHarvest(Asteroid target);
     }
 }

@@ -42,5 +42,13 @@ namespace TheInfiniteBlack.Library.Entities {
 		}
 
 		protected DefenseEntity(IGameState state, int id) : base(state, id) { }
+
+		/// <summary>
+		/// The level byte follows the owner fields.
+		/// </summary>
+		protected internal override void Set(IByteBuffer input) {
+			base.Set(input);
+			_level = input.Get();
+		}
 	}
 }

@@ -1,9 +1,8 @@
 namespace TheInfiniteBlack.Library.Network.Requests {
-	/// <summary>Request -1: Keep-alive request.</summary>
+	/// <summary>Request -1: keep-alive.</summary>
 	public static class RequestAlive {
 		public static INetworkData Create() {
-			var buffer = new RequestBuffer(-1, 0);
-			return buffer;
+			return new RequestBuffer(-1, 1);
 		}
 	}
 }

@@ -1,9 +1,8 @@
 namespace TheInfiniteBlack.Library.Network.Requests {
-	/// <summary>Request -43: Accepts an alliance invite.</summary>
+	/// <summary>Request -43: accepts an alliance invite.</summary>
 	public static class RequestAllianceAcceptInvite {
 		public static INetworkData Create() {
-			var buffer = new RequestBuffer(-43, 0);
-			return buffer;
+			return new RequestBuffer(-43, 1);
 		}
 	}
 }

@@ -1,10 +1,10 @@
 using TheInfiniteBlack.Library.Items;
 
 namespace TheInfiniteBlack.Library.Network.Requests {
-	/// <summary>Request -28: Asks for a page of auctions.</summary>
+	/// <summary>Request -28: asks for a page of auctions.</summary>
 	public static class RequestAuctionPage {
 		public static INetworkData Create(ItemType type, ItemRarity rarity) {
-			var buffer = new RequestBuffer(-28, 2);
+			var buffer = new RequestBuffer(-28, 3);
 			buffer.Write((sbyte)type);
 			buffer.Write((sbyte)rarity);
 			return buffer;

@@ -1,10 +1,10 @@
 using TheInfiniteBlack.Library.Items;
 
 namespace TheInfiniteBlack.Library.Network.Requests {
-	/// <summary>Request -32: Puts an item up for auction.</summary>
+	/// <summary>Request -32: puts an item up for auction.</summary>
 	public static class RequestAuctionSell {
 		public static INetworkData Create(EquipmentItem item, int bid, int buyout) {
-			var buffer = new RequestBuffer(-32, 40);
+			var buffer = new RequestBuffer(-32, 41);
 			item.Write(buffer);
 			buffer.Write(bid);
 			buffer.Write(buyout);

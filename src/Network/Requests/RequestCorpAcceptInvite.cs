@@ -1,9 +1,8 @@
 namespace TheInfiniteBlack.Library.Network.Requests {
-	/// <summary>Request -41: Accepts a corporation invite.</summary>
+	/// <summary>Request -41: accepts a corporation invite.</summary>
 	public static class RequestCorpAcceptInvite {
 		public static INetworkData Create() {
-			var buffer = new RequestBuffer(-41, 0);
-			return buffer;
+			return new RequestBuffer(-41, 1);
 		}
 	}
 }

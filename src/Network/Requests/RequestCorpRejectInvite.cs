@@ -1,9 +1,8 @@
 namespace TheInfiniteBlack.Library.Network.Requests {
-	/// <summary>Request -42: Rejects a corporation invite.</summary>
+	/// <summary>Request -42: rejects a corporation invite.</summary>
 	public static class RequestCorpRejectInvite {
 		public static INetworkData Create() {
-			var buffer = new RequestBuffer(-42, 0);
-			return buffer;
+			return new RequestBuffer(-42, 1);
 		}
 	}
 }

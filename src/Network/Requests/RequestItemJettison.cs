@@ -1,10 +1,10 @@
 using TheInfiniteBlack.Library.Items;
 
 namespace TheInfiniteBlack.Library.Network.Requests {
-	/// <summary>Request -18: Jettisons an item.</summary>
+	/// <summary>Request -18: jettisons an item.</summary>
 	public static class RequestItemJettison {
 		public static INetworkData Create(EquipmentItem item) {
-			var buffer = new RequestBuffer(-18, 32);
+			var buffer = new RequestBuffer(-18, 33);
 			item.Write(buffer);
 			return buffer;
 		}

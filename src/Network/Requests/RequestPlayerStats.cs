@@ -1,8 +1,8 @@
 namespace TheInfiniteBlack.Library.Network.Requests {
-	/// <summary>Request -40: Asks for a player's stats.</summary>
+	/// <summary>Request -40: asks for a player's stats.</summary>
 	public static class RequestPlayerStats {
 		public static INetworkData Create(int playerId) {
-			var buffer = new RequestBuffer(-40, 4);
+			var buffer = new RequestBuffer(-40, 5);
 			buffer.Write(playerId);
 			return buffer;
 		}

@@ -1,9 +1,8 @@
 namespace TheInfiniteBlack.Library.Network.Requests {
-	/// <summary>Request -10: Repairs for black dollars.</summary>
+	/// <summary>Request -10: repairs for black dollars.</summary>
 	public static class RequestRepairBlackDollar {
 		public static INetworkData Create() {
-			var buffer = new RequestBuffer(-10, 0);
-			return buffer;
+			return new RequestBuffer(-10, 1);
 		}
 	}
 }

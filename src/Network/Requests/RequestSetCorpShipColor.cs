@@ -1,8 +1,8 @@
 namespace TheInfiniteBlack.Library.Network.Requests {
-	/// <summary>Request -37: Sets the corporation's ship color.</summary>
+	/// <summary>Request -37: sets the corporation's ship color.</summary>
 	public static class RequestSetCorpShipColor {
 		public static INetworkData Create(sbyte color) {
-			var buffer = new RequestBuffer(-37, 1);
+			var buffer = new RequestBuffer(-37, 2);
 			buffer.Write(color);
 			return buffer;
 		}

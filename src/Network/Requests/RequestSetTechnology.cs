@@ -1,8 +1,8 @@
 namespace TheInfiniteBlack.Library.Network.Requests {
-	/// <summary>Request -36: Sets the garrison's technology.</summary>
+	/// <summary>Request -36: sets the garrison's technology.</summary>
 	public static class RequestSetTechnology {
 		public static INetworkData Create(Technology tech) {
-			var buffer = new RequestBuffer(-36, 17);
+			var buffer = new RequestBuffer(-36, 18);
 			tech.Write(buffer);
 			return buffer;
 		}

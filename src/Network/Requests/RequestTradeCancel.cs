@@ -1,9 +1,8 @@
 namespace TheInfiniteBlack.Library.Network.Requests {
-	/// <summary>Request -45: Cancels a trade.</summary>
+	/// <summary>Request -45: cancels a trade.</summary>
 	public static class RequestTradeCancel {
 		public static INetworkData Create() {
-			var buffer = new RequestBuffer(-45, 0);
-			return buffer;
+			return new RequestBuffer(-45, 1);
 		}
 	}
 }

@@ -1,0 +1,8 @@
+namespace TheInfiniteBlack.Library.Entities {
+	public enum NpcFaction {
+		NULL,
+		HETEROCLITE,
+		PIRATE,
+		WYRD
+	}
+}

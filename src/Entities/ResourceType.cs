@@ -1,0 +1,10 @@
+namespace TheInfiniteBlack.Library.Entities {
+	public enum ResourceType {
+		NULL,
+		ORGANIC,
+		GAS,
+		METAL,
+		RADIOACTIVE,
+		DARKMATTER
+	}
+}

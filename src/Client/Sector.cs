@@ -188,19 +188,21 @@ namespace TheInfiniteBlack.Library.Client
         public Sector NW
         {
             get { return _nw; }
-            // Each direction setter first unlinks the old neighbour's opposite side if it pointed
-            // back here, then links the new neighbour's opposite side. The equality check at the
-            // top stops the two setters calling each other forever: the reverse call finds its
-            // field already pointing at this sector and returns. Setting null only unlinks.
+            // Each direction setter stores the new neighbour first, then unlinks the old
+            // neighbour's opposite side if it pointed back here, then links the new neighbour's
+            // opposite side. The equality check at the top stops the two setters calling each
+            // other forever: the reverse call finds its field already holding the value and
+            // returns. Setting null only unlinks.
             set
             {
                 if (_nw == value)
                     return;
 
-                if (_nw != null && _nw._se == this)
-                    _nw.SE = null;
-
+                Sector old = _nw;
                 _nw = value;
+
+                if (old != null && old._se == this)
+                    old.SE = null;
 
                 if (_nw != null && _nw._se != this)
                     _nw.SE = this;
@@ -216,10 +218,11 @@ namespace TheInfiniteBlack.Library.Client
                 if (_n == value)
                     return;
 
-                if (_n != null && _n._s == this)
-                    _n.S = null;
-
+                Sector old = _n;
                 _n = value;
+
+                if (old != null && old._s == this)
+                    old.S = null;
 
                 if (_n != null && _n._s != this)
                     _n.S = this;
@@ -235,10 +238,11 @@ namespace TheInfiniteBlack.Library.Client
                 if (_ne == value)
                     return;
 
-                if (_ne != null && _ne._sw == this)
-                    _ne.SW = null;
-
+                Sector old = _ne;
                 _ne = value;
+
+                if (old != null && old._sw == this)
+                    old.SW = null;
 
                 if (_ne != null && _ne._sw != this)
                     _ne.SW = this;
@@ -254,10 +258,11 @@ namespace TheInfiniteBlack.Library.Client
                 if (_e == value)
                     return;
 
-                if (_e != null && _e._w == this)
-                    _e.W = null;
-
+                Sector old = _e;
                 _e = value;
+
+                if (old != null && old._w == this)
+                    old.W = null;
 
                 if (_e != null && _e._w != this)
                     _e.W = this;
@@ -273,10 +278,11 @@ namespace TheInfiniteBlack.Library.Client
                 if (_se == value)
                     return;
 
-                if (_se != null && _se._nw == this)
-                    _se.NW = null;
-
+                Sector old = _se;
                 _se = value;
+
+                if (old != null && old._nw == this)
+                    old.NW = null;
 
                 if (_se != null && _se._nw != this)
                     _se.NW = this;
@@ -292,10 +298,11 @@ namespace TheInfiniteBlack.Library.Client
                 if (_s == value)
                     return;
 
-                if (_s != null && _s._n == this)
-                    _s.N = null;
-
+                Sector old = _s;
                 _s = value;
+
+                if (old != null && old._n == this)
+                    old.N = null;
 
                 if (_s != null && _s._n != this)
                     _s.N = this;
@@ -311,10 +318,11 @@ namespace TheInfiniteBlack.Library.Client
                 if (_sw == value)
                     return;
 
-                if (_sw != null && _sw._ne == this)
-                    _sw.NE = null;
-
+                Sector old = _sw;
                 _sw = value;
+
+                if (old != null && old._ne == this)
+                    old.NE = null;
 
                 if (_sw != null && _sw._ne != this)
                     _sw.NE = this;
@@ -330,10 +338,11 @@ namespace TheInfiniteBlack.Library.Client
                 if (_w == value)
                     return;
 
-                if (_w != null && _w._e == this)
-                    _w.E = null;
-
+                Sector old = _w;
                 _w = value;
+
+                if (old != null && old._e == this)
+                    old.E = null;
 
                 if (_w != null && _w._e != this)
                     _w.E = this;

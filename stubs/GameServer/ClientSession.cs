@@ -129,7 +129,7 @@ namespace GameServer
             // The printer reads its own copy, so the answer below can read the fields again.
             var printed = new ResponseBuffer(payload);
             printed.Get();
-            Print(RequestPrinter.Describe(id, printed));
+            string line = RequestPrinter.Describe(id, printed);
 
             var input = new ResponseBuffer(payload);
             input.Get();
@@ -144,14 +144,16 @@ namespace GameServer
                         HandleChat(input);
                         break;
                     case ReqMove:
-                        HandleMove((Direction)input.Get());
+                        if (!HandleMove((Direction)input.Get()))
+                            line += " (no sector that way: not moved)";
                         break;
                 }
             }
             catch (EndOfStreamException)
             {
-                // A request shorter than its fields gets no answer; the printed line shows it.
+                // A request shorter than its fields gets no answer; the line shows what was missing.
             }
+            Print(line);
         }
 
         #region Login
@@ -333,20 +335,18 @@ namespace GameServer
 
         /// <summary>
         /// Moves the ship one sector and sends that sector (with its neighbours) and the location
-        /// there. A direction off the map, or no direction at all, gets no answer.
+        /// there. A direction off the map, or no direction at all, gets no answer and false.
         /// </summary>
-        private void HandleMove(Direction dir)
+        private bool HandleMove(Direction dir)
         {
             int d = (int)dir;
             if (d < 0 || d >= _dx.Length || !OnMap(_x + _dx[d], _y + _dy[d]))
-            {
-                Print("  (no sector that way; not moved)");
-                return;
-            }
+                return false;
             _x += _dx[d];
             _y += _dy[d];
             SendSectors();
             SendLocation();
+            return true;
         }
 
         #endregion

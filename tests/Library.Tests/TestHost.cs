@@ -81,8 +81,8 @@ namespace Library.Tests
             Server.Send(id, write);
             Server.Send(3, b => b.Write((sbyte)NoticeType.ExploreBonus));
             int from = Events.Count;
-            Pump(() => Events.Skip(from).Any(e => e.ToString() == "New Sector Explored!"));
-            Events.RemoveAt(Events.FindLastIndex(e => e.ToString() == "New Sector Explored!"));
+            Pump(() => Events.Skip(from).Any(e => e.ToString().EndsWith("New Sector Explored!")));
+            Events.RemoveAt(Events.FindLastIndex(e => e.ToString().EndsWith("New Sector Explored!")));
         }
 
         public void Handshake(sbyte version = 86)

@@ -25,10 +25,13 @@ namespace TheInfiniteBlack.Library.Client
 
         /// <summary>
         /// Finds the account of this player name (any case) on this server, or creates it, and
-        /// stores the password given, which is empty when it is not to be remembered.
+        /// stores the password given, which is empty when it is not to be remembered. With no
+        /// player (a Disconnect after the state was already cleared) there is none: null.
         /// </summary>
         public Account Refresh(ClientPlayer player, Ship ship, string password, sbyte serverId)
         {
+            if (player == null)
+                return null;
             string name = player.Name;
             Account account = _accounts.Find(a => a.ServerID == serverId &&
                 string.Equals(a.Name, name, StringComparison.OrdinalIgnoreCase));

@@ -1874,7 +1874,7 @@ namespace TheInfiniteBlack.Library.Client
             }
             if (_myPlayer.MyCorporation.Location == null)
             {
-                ShowPopup("Garrison is not delpoyed!", true);
+                ShowPopup("Garrison is not deployed!", true);
                 return;
             }
             INetworkData request = RequestChat.Create(":RECALLGARRISON CONFIRM", ChatType.SECTOR);

@@ -57,17 +57,19 @@ namespace TheInfiniteBlack.Library.Network {
 				if (Log.Debug) Log.D(this, "OnSend", args.SocketError + " (" + args.BytesTransferred + " bytes)");
 				if (_socket.Connected && args.SocketError == SocketError.Success) {
 					INetworkData data;
-					lock(_send)
-						data = _send.Count > 0 ? _send.Dequeue() : null;
 					// With nothing queued, the args are put back in _sendArgs so the next Send can
-					// start directly.
+					// start directly. That happens under the same lock as the dequeue: a Send that
+					// came in between would otherwise queue its data behind no running send.
+					lock(_send) {
+						data = _send.Count > 0 ? _send.Dequeue() : null;
+						if (data == null)
+							_sendArgs = args;
+					}
 					if (data != null) {
 						data.Set(args);
 						if (_socket.SendAsync(args) == false)
 							OnSend(null, args);
 					}
-					else
-						_sendArgs = args;
 				}
 				else {
 					Disconnect("Data Send Failed");

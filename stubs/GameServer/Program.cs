@@ -37,7 +37,15 @@ namespace GameServer
             }
 
             _listener = new TcpListener(IPAddress.Loopback, port);
-            _listener.Start();
+            try
+            {
+                _listener.Start();
+            }
+            catch (SocketException x)
+            {
+                Console.Error.WriteLine("Cannot listen on 127.0.0.1:" + port + ": " + x.Message);
+                return 1;
+            }
             Console.CancelKeyPress += OnCancel;
             Print("Listening on 127.0.0.1:" + port + " (Ctrl+C stops)");
 

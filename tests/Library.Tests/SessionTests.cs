@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using TheInfiniteBlack.Library;
+using TheInfiniteBlack.Library.Client;
 using TheInfiniteBlack.Library.Client.Events;
 using TheInfiniteBlack.Library.Network;
 using Xunit;
@@ -70,7 +71,7 @@ namespace Library.Tests
 
                 Assert.Equal("Pilot", host.State.MyPlayer.Name);
                 Assert.Equal(TestHost.ShipId, host.State.MyShip.ID);
-                Assert.Same(host.State.MyShip, host.Last<LoginSuccessEventArgs>().MyShip);
+                Assert.Same(host.State.MyShip, host.Last<LoginSuccessEventArgs>().Ship);
                 Assert.Equal("secret", host.State.MyAccount.Password);
 
                 // A second LoginSuccess on the same session does not open the tutorial again.

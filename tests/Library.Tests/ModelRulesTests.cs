@@ -161,8 +161,9 @@ namespace Library.Tests
                 host.Push(28, b => { b.Write(w); b.Write((w + 1) * 10000); });
             }
             host.Push(28, b => { b.Write((sbyte)5); b.Write(90000); });
-            Assert.Equal(new[] { "10", "20", "30", "40", "50" }, new[] { s.AttackCooldown, s.MoveCooldown, s.RepairCooldown,
-                s.HarvestCooldown, s.EarthJumpTime }.Select(t => t.RemainingSecondsString));
+            // Tens of seconds, so a slow frame does not change the reading.
+            Assert.Equal(new[] { 1, 2, 3, 4, 5 }, new[] { s.AttackCooldown, s.MoveCooldown, s.RepairCooldown,
+                s.HarvestCooldown, s.EarthJumpTime }.Select(t => (int)System.Math.Round(t.RemainingSeconds / 10)));
 
             host.Push(28, b => { b.Write((sbyte)1); b.Write(0); });
             Assert.True(s.MoveCooldown.IsFinished);

@@ -78,7 +78,7 @@ namespace Library.Tests
                 Wire.Cargo(2700, ResourceType.METAL, 3)));
 
             var local = host.State.Local;
-            Assert.Equal("Entered Sector 41 / 40 (8 Entities)", Text<LocationChangedEventArgs>(host));
+            Assert.StartsWith("Entered Sector 41 / 40 (8 Entities): ", Text<LocationChangedEventArgs>(host));
             Assert.Same(host.State.Map.Get(40, 39, false), host.State.MyLoc);
             Assert.Equal(new[] { 2100, 2200, 2300, 2400 }, Ids(new Entity[] { local.Planet, local.Garrison, local.StarPort, local.Intradictor }));
             Assert.True(local.Contains(EntityType.NPC) && !local.Contains(EntityType.DEFENSE_PLATFORM));
@@ -93,7 +93,7 @@ namespace Library.Tests
             Assert.Equal(new[] { 2001, 2002, BobShip }, Ids(local.Values.Take(3)));
 
             host.Push(6, b => Wire.Location(b, 39, 39, Wire.Asteroid(2600)));
-            Assert.Equal("Entered Sector 40 / 40 (1 Entity)", Text<LocationChangedEventArgs>(host));
+            Assert.Equal("Entered Sector 40 / 40 (1 Entity): [w]Metal Asteroid[-]", Text<LocationChangedEventArgs>(host));
             Assert.True(local.Planet == null && local.Count == 1);
         }
 

@@ -5,7 +5,7 @@ using TheInfiniteBlack.Library.Entities;
 
 namespace TheInfiniteBlack.Library.Client.Events {
   /// <summary>
-  /// Log event for the player's ship arriving in a sector, with the entities found there.
+  /// Log event for the player's ship arriving in a sector, naming the entities found there.
   /// </summary>
   public class LocationChangedEventArgs : GameEventArgs {
 
@@ -36,6 +36,10 @@ namespace TheInfiniteBlack.Library.Client.Events {
       sb.Append(" (");
       sb.Append(_entities.Count);
       sb.Append(_entities.Count != 1 ? " Entities)" : " Entity)");
+      for (int i = 0; i < _entities.Count; i++) {
+        sb.Append(i == 0 ? ": " : ", ");
+        _entities[i].AppendName(sb, true);
+      }
     }
 
     public override bool IsVisible(GameEventsFilter filter) {

@@ -11,8 +11,6 @@ namespace TheInfiniteBlack.Library.Client
         private readonly IGameState _state;
         private readonly Dictionary<short, ClientAlliance> _values = new Dictionary<short, ClientAlliance>();
 
-        public IEnumerable<ClientAlliance> Values { get { return _values.Values; } }
-
         public AllianceCollection(IGameState state)
         {
             _state = state;

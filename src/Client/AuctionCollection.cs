@@ -11,8 +11,6 @@ namespace TheInfiniteBlack.Library.Client
         private readonly IGameState _state;
         private readonly Dictionary<int, ClientAuction> _values = new Dictionary<int, ClientAuction>();
 
-        public IEnumerable<ClientAuction> Values { get { return _values.Values; } }
-
         public AuctionCollection(IGameState state)
         {
             _state = state;

@@ -9,16 +9,10 @@ namespace TheInfiniteBlack.Library.Client
     /// </summary>
     public class ClientAlliance : NamedClientObject
     {
-        private readonly short _id;
         private string _name = string.Empty;
         private ClientCorporation _leader;
         private Sector _location;
         private PlanetClass _planet;
-
-        public short ID
-        {
-            get { return _id; }
-        }
 
         /// <summary>
         /// The corporation that leads the alliance.
@@ -68,7 +62,6 @@ namespace TheInfiniteBlack.Library.Client
         public ClientAlliance(IGameState state, short id)
             : base(state)
         {
-            _id = id;
         }
 
         protected internal void SetName(string name)

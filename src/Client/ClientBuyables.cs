@@ -6,7 +6,6 @@ namespace TheInfiniteBlack.Library.Client
     /// </summary>
     public class ClientBuyables
     {
-        private readonly IGameState _state;
         private int _bankCap;
         private int _inventoryCap;
         private int _tactics;
@@ -57,7 +56,6 @@ namespace TheInfiniteBlack.Library.Client
 
         public ClientBuyables(IGameState state)
         {
-            _state = state;
         }
 
         /// <summary>

@@ -8,17 +8,11 @@ namespace TheInfiniteBlack.Library.Client
     /// </summary>
     public class ClientCorporation : NamedClientObject
     {
-        private readonly short _id;
         private string _name = string.Empty;
         private ClientAlliance _alliance;
         private Sector _location;
         private int _garrisonRank;
         private byte _shipColor;
-
-        public short ID
-        {
-            get { return _id; }
-        }
 
         public ClientAlliance Alliance
         {
@@ -74,7 +68,6 @@ namespace TheInfiniteBlack.Library.Client
         public ClientCorporation(IGameState state, short id)
             : base(state)
         {
-            _id = id;
         }
 
         protected internal void SetName(string name)

@@ -13,8 +13,6 @@ namespace TheInfiniteBlack.Library.Client
         private readonly IGameState _state;
         private readonly Dictionary<int, ClientPlayer> _values = new Dictionary<int, ClientPlayer>();
 
-        public IEnumerable<ClientPlayer> Values { get { return _values.Values; } }
-
         public PlayerCollection(IGameState state)
         {
             _state = state;

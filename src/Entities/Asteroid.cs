@@ -16,8 +16,6 @@ namespace TheInfiniteBlack.Library.Entities {
 		public override string Title => _class.Name() + " Asteroid";
 		public override string SubTitle => string.Empty;
 
-		public AsteroidClass Class => _class;
-
 		public Asteroid(IGameState state, int id) : base(state, id) {}
 
 		public override void OnClick() => State.DoHarvest(this);

@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using TheInfiniteBlack.Library;
 using TheInfiniteBlack.Library.Client;
 using TheInfiniteBlack.Library.Client.Events;
+using TheInfiniteBlack.Library.Client.Settings;
 using TheInfiniteBlack.Library.Items;
 using Xunit;
 
@@ -38,9 +41,13 @@ namespace Library.Tests
             });
         }
 
-        private static bool Watched(TestHost host)
+        // The library only writes the watch list, it never reads it, so its set is read here.
+        internal static bool Watched(TestHost host, int auctionId)
         {
-            return host.State.MySettings.AuctionWatch.Contains(AuctionId, host.State.Login.ServerID);
+            var field = typeof(AuctionWatchList).GetField("_auctions", BindingFlags.NonPublic | BindingFlags.Instance);
+            var auctions = (Dictionary<sbyte, HashSet<int>>)field.GetValue(host.State.MySettings.AuctionWatch);
+            HashSet<int> ids;
+            return auctions.TryGetValue(host.State.Login.ServerID, out ids) && ids.Contains(auctionId);
         }
 
         [Fact]
@@ -72,7 +79,7 @@ namespace Library.Tests
                     host.Last<AuctionUpdatedEventArgs>().ToString());
                 ClientAuction auction = host.State.Auctions.Get(AuctionId);
                 Assert.Same(Rare, auction.Item);
-                Assert.False(Watched(host));
+                Assert.False(Watched(host, AuctionId));
 
                 var ask = ItemRequestTests.Confirm(host, () => host.State.DoAuctionBid(auction));
                 Assert.Equal("Rare [Composite Hull V] 80%\nBid $1,000 Credits", ask.Text);
@@ -126,7 +133,7 @@ namespace Library.Tests
             using (var host = Start(0, 0))
             {
                 CreateAuction(host, TestHost.PlayerId, 1000, 0);
-                Assert.True(Watched(host));
+                Assert.True(Watched(host, AuctionId));
                 ClientAuction auction = host.State.Auctions.Get(AuctionId);
 
                 var ask = ItemRequestTests.Confirm(host, () => host.State.DoAuctionCancel(auction));
@@ -143,8 +150,8 @@ namespace Library.Tests
                 host.Push(20, b => b.Write(AuctionId));
                 Assert.Equal("Auction Closed! [b][Composite Hull V][-] 80% - Seller: Pilot - Bid: $1,000",
                     host.Last<AuctionRemovedEventArgs>().ToString());
-                Assert.False(Watched(host));
-                Assert.Empty(host.State.Auctions.Values);
+                Assert.False(Watched(host, AuctionId));
+                Assert.Null(host.State.Auctions.Remove(AuctionId));
 
                 host.Events.Clear();
                 host.Push(20, b => b.Write(AuctionId));

@@ -72,27 +72,25 @@ namespace Library.Tests
             using (var host = new TestHost())
             {
                 host.LogIn();
-                var watch = host.State.MySettings.AuctionWatch;
-                sbyte server = host.Login.ServerID;
                 host.Push(19, b => Auction(b, 1, TestHost.PlayerId, int.MinValue));
                 host.Push(19, b => Auction(b, 2, 101, int.MinValue));
-                Assert.True(watch.Contains(1, server));
-                Assert.False(watch.Contains(2, server));
+                Assert.True(AuctionTests.Watched(host, 1));
+                Assert.False(AuctionTests.Watched(host, 2));
                 Assert.Equal(2, host.Events.OfType<AuctionUpdatedEventArgs>().Count());
                 Assert.EndsWith(" - Seller: Pilot - Bid: $100 - Buyout: $500", host.Events.OfType<AuctionUpdatedEventArgs>().First().ToString());
 
                 host.Push(19, b => Auction(b, 2, 101, TestHost.PlayerId));
-                Assert.True(watch.Contains(2, server));
+                Assert.True(AuctionTests.Watched(host, 2));
                 Assert.EndsWith(" - Bid: $100 by Pilot - Buyout: $500", host.Last<AuctionUpdatedEventArgs>().ToString());
 
                 host.Push(20, b => b.Write(1));
-                Assert.False(watch.Contains(1, server));
-                Assert.True(watch.Contains(2, server));
+                Assert.False(AuctionTests.Watched(host, 1));
+                Assert.True(AuctionTests.Watched(host, 2));
                 Assert.Equal(1, host.Last<AuctionRemovedEventArgs>().Auction.ID);
                 Assert.StartsWith("Auction Closed! ", host.Last<AuctionRemovedEventArgs>().ToString());
                 host.Push(20, b => b.Write(1));
                 Assert.Single(host.Events.OfType<AuctionRemovedEventArgs>());
-                Assert.DoesNotContain(host.State.Auctions.Values, a => a.ID == 1);
+                Assert.Null(host.State.Auctions.Remove(1));
             }
         }
 

@@ -34,11 +34,5 @@ namespace TheInfiniteBlack.Library.Client.Settings
             if (_auctions.TryGetValue(serverId, out ids))
                 ids.Remove(auctionId);
         }
-
-        public bool Contains(int auctionId, sbyte serverId)
-        {
-            HashSet<int> ids;
-            return _auctions.TryGetValue(serverId, out ids) && ids.Contains(auctionId);
-        }
     }
 }

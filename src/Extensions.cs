@@ -169,52 +169,28 @@ namespace TheInfiniteBlack.Library {
 		/// Officers and the leader may invite players into the corporation.
 		/// </summary>
 		public static bool CanInvite(this CorpRankType type) {
-			switch (type) {
-				case CorpRankType.Officer:
-				case CorpRankType.Leader:
-					return true;
-				default:
-					return false;
-			}
+			return type >= CorpRankType.Officer;
 		}
 
 		/// <summary>
 		/// Officers and the leader may kick themselves or members of lower rank.
 		/// </summary>
 		public static bool CanKick(this CorpRankType type) {
-			switch (type) {
-				case CorpRankType.Officer:
-				case CorpRankType.Leader:
-					return true;
-				default:
-					return false;
-			}
+			return type >= CorpRankType.Officer;
 		}
 
 		/// <summary>
 		/// Officers and the leader may demote themselves or members of lower rank.
 		/// </summary>
 		public static bool CanDemote(this CorpRankType type) {
-			switch (type) {
-				case CorpRankType.Officer:
-				case CorpRankType.Leader:
-					return true;
-				default:
-					return false;
-			}
+			return type >= CorpRankType.Officer;
 		}
 
 		/// <summary>
 		/// Officers may promote members of lower rank; the leader may promote anyone below Leader.
 		/// </summary>
 		public static bool CanPromote(this CorpRankType type) {
-			switch (type) {
-				case CorpRankType.Officer:
-				case CorpRankType.Leader:
-					return true;
-				default:
-					return false;
-			}
+			return type >= CorpRankType.Officer;
 		}
 
 		/// <summary>

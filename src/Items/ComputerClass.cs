@@ -1,8 +1,10 @@
-namespace TheInfiniteBlack.Library.Items {
-	/// <summary>
-	/// Computer class, sent as an sbyte.
-	/// </summary>
-	public enum ComputerClass {
-		TARGETING_COMPUTER
-	}
+namespace TheInfiniteBlack.Library.Items
+{
+    /// <summary>
+    /// Computer class, sent as an sbyte.
+    /// </summary>
+    public enum ComputerClass
+    {
+        TARGETING_COMPUTER
+    }
 }

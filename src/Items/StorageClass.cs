@@ -1,8 +1,10 @@
-namespace TheInfiniteBlack.Library.Items {
-	/// <summary>
-	/// Storage class, sent as an sbyte.
-	/// </summary>
-	public enum StorageClass {
-		CARGO_BAY
-	}
+namespace TheInfiniteBlack.Library.Items
+{
+    /// <summary>
+    /// Storage class, sent as an sbyte.
+    /// </summary>
+    public enum StorageClass
+    {
+        CARGO_BAY
+    }
 }

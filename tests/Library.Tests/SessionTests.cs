@@ -219,5 +219,30 @@ namespace Library.Tests
                 Assert.ThrowsAny<Exception>(() => host.Server.Receive(out id));
             }
         }
+
+        [Fact]
+        public void AnAttackTargetIdleForThirtySecondsOfWorldTimeIsDropped()
+        {
+            using (var host = new TestHost())
+            {
+                host.LogIn(Wire.Npc(3000));
+                var npc = host.State.Entities.Get<TheInfiniteBlack.Library.Entities.CombatEntity>(3000);
+                host.State.DoAttack(npc);
+                // Each frame counts the ticks since the last one; frames of just under 10 s add up
+                // world time quickly.
+                FieldInfo lastTicks = typeof(GameState).GetField("_lastTicks", BindingFlags.NonPublic | BindingFlags.Instance);
+                for (int i = 0; i < 3; i++)
+                {
+                    lastTicks.SetValue(host.State, Environment.TickCount - 9900);
+                    host.State.OnUpdate();
+                }
+                Assert.Same(npc, host.State.MyAttackTarget);
+
+                lastTicks.SetValue(host.State, Environment.TickCount - 500);
+                host.State.OnUpdate();
+                Assert.Null(host.State.MyAttackTarget);
+                Assert.Equal("Stopped attacking.", host.Last<AttackTargetChangedEventArgs>().ToString());
+            }
+        }
     }
 }

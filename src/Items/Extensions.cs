@@ -395,83 +395,12 @@ namespace TheInfiniteBlack.Library.Items
         /// </summary>
         public static string IconTag(this WeaponClass c)
         {
-            switch (c)
+            switch (c.AttackSpeedMS())
             {
-                case WeaponClass.AGONY:
-                case WeaponClass.ANIMUS:
-                case WeaponClass.AUTO_CANNON:
-                case WeaponClass.BASILISK:
-                case WeaponClass.BURST_CANNON:
-                case WeaponClass.CATACLYSM:
-                case WeaponClass.DEMOLISHER:
-                case WeaponClass.EXTERMINATOR:
-                case WeaponClass.FRENZY:
-                case WeaponClass.GAUSS_CANNON:
-                case WeaponClass.GLORY:
-                case WeaponClass.MUTILATOR:
-                case WeaponClass.OBLIVION:
-                case WeaponClass.RAPTURE:
-                case WeaponClass.RAVAGER:
-                case WeaponClass.RUIN:
-                case WeaponClass.SCREAMER:
-                case WeaponClass.SERPENT:
-                case WeaponClass.SMOLDER:
-                case WeaponClass.TORMENT:
-                case WeaponClass.VIPER:
-                    return "weapon_rapid";
-                case WeaponClass.ACCELERATOR:
-                case WeaponClass.BANSHEE:
-                case WeaponClass.BRUTALIZER:
-                case WeaponClass.CORRUPTOR:
-                case WeaponClass.DARKNESS:
-                case WeaponClass.DESOLATOR:
-                case WeaponClass.DRAGON:
-                case WeaponClass.FUSION_BEAM:
-                case WeaponClass.HORROR:
-                case WeaponClass.INCINERATOR:
-                case WeaponClass.KRAKEN:
-                case WeaponClass.MESON_BLASTER:
-                case WeaponClass.MINDSLAYER:
-                case WeaponClass.OPHIDIAN:
-                case WeaponClass.PHASER:
-                case WeaponClass.PLASMA_LANCE:
-                case WeaponClass.RADIANCE:
-                case WeaponClass.RAIL_GUN:
-                case WeaponClass.SILENCE:
-                case WeaponClass.SOULTAKER:
-                case WeaponClass.VAPORIZER:
-                case WeaponClass.WYVERN:
-                    return "weapon_beam";
-                case WeaponClass.ATOMIZER:
-                case WeaponClass.BEHEMOTH:
-                case WeaponClass.DESTRUCTION:
-                case WeaponClass.DISRUPTOR:
-                case WeaponClass.ERADICATOR:
-                case WeaponClass.EXODUS:
-                case WeaponClass.FIRECAT:
-                case WeaponClass.GARGOYLE:
-                case WeaponClass.GRAVITY_SMASHER:
-                case WeaponClass.HARPY:
-                case WeaponClass.HELLCANNON:
-                case WeaponClass.HYDRA:
-                case WeaponClass.ION_CANNON:
-                case WeaponClass.LEVIATHAN:
-                case WeaponClass.MASS_DRIVER:
-                case WeaponClass.NULLCANNON:
-                case WeaponClass.OMEGA_RIFLE:
-                case WeaponClass.PAIN:
-                case WeaponClass.PENATRATOR:
-                case WeaponClass.PROPHECY:
-                case WeaponClass.PROTON_LAUNCHER:
-                case WeaponClass.PULVERIZER:
-                case WeaponClass.RIFTBREAKER:
-                case WeaponClass.RIPPER:
-                case WeaponClass.STARSHATTER:
-                case WeaponClass.SUCCUBUS:
-                case WeaponClass.VOIDBLASTER:
-                    return "weapon_heavy";
-                default:
-                    return "unknown";
+                case 2000: return "weapon_rapid";
+                case 3000: return "weapon_beam";
+                case 4000: return "weapon_heavy";
+                default: return "unknown";
             }
         }
 

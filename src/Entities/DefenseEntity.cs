@@ -6,29 +6,6 @@ namespace TheInfiniteBlack.Library.Entities {
 
 		private int _level;
 
-		/// <summary>
-		/// Shows the owner in angle brackets. The corporation comes first, then the alliance, then
-		/// the player, and "?Unknown" is used when none is set.
-		/// </summary>
-		public override string SubTitle {
-			get {
-				var sb = new StringBuilder(50);
-				sb.Append("<");
-				if (Corporation == null) {
-					if (Alliance != null) {
-						Alliance.AppendName(sb, false);
-					} else {
-						if (Player == null) sb.Append("?Unknown");
-						else Player.AppendName(sb, false);
-					}
-				} else {
-					Corporation.AppendName(sb, false);
-				}
-				sb.Append(">");
-				return sb.ToString();
-			}
-		}
-
 		public int Level {
 			get {
 				return _level;

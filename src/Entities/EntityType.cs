@@ -1,7 +1,6 @@
 namespace TheInfiniteBlack.Library.Entities {
 	/// <summary>
-	/// The kind byte that precedes every entity on the wire. FIGHTER, REPAIR_DRONE and MINES have
-	/// no entity class on the client.
+	/// The kind byte that precedes every entity on the wire.
 	/// </summary>
 	public enum EntityType {
 		SHIP,

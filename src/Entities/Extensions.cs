@@ -9,8 +9,8 @@ namespace TheInfiniteBlack.Library.Entities {
 	public static class Extensions {
 
 		/// <summary>
-		/// Makes the client object for an entity kind. FIGHTER, REPAIR_DRONE and MINES have no
-		/// class on the client, so they, like any unknown value, throw an ArgumentException.
+		/// Makes the client object for an entity kind; an unknown value throws an
+		/// ArgumentException.
 		/// </summary>
 		public static Entity Create(this EntityType type, IGameState state, int id) {
 			switch (type) {
@@ -18,6 +18,12 @@ namespace TheInfiniteBlack.Library.Entities {
 					return new Ship(state, id);
 				case EntityType.NPC:
 					return new Npc(state, id);
+				case EntityType.FIGHTER:
+					return new Fighter(state, id);
+				case EntityType.REPAIR_DRONE:
+					return new RepairDrone(state, id);
+				case EntityType.MINES:
+					return new Mines(state, id);
 				case EntityType.PLANET:
 					return new Planet(state, id);
 				case EntityType.GARRISON:

@@ -1,3 +1,4 @@
+using System.Text;
 using TheInfiniteBlack.Library.Client;
 
 namespace TheInfiniteBlack.Library.Entities {
@@ -20,6 +21,29 @@ namespace TheInfiniteBlack.Library.Entities {
 		/// the garrison research checks can read it.
 		/// </summary>
 		public Technology Tech => _tech;
+
+		/// <summary>
+		/// Shows the owner in angle brackets. The corporation comes first, then the alliance, then
+		/// the player, and "?Unknown" is used when none is set.
+		/// </summary>
+		public override string SubTitle {
+			get {
+				var sb = new StringBuilder(50);
+				sb.Append("<");
+				if (Corporation == null) {
+					if (Alliance != null) {
+						Alliance.AppendName(sb, false);
+					} else {
+						if (Player == null) sb.Append("?Unknown");
+						else Player.AppendName(sb, false);
+					}
+				} else {
+					Corporation.AppendName(sb, false);
+				}
+				sb.Append(">");
+				return sb.ToString();
+			}
+		}
 
 		protected PlayerCombatEntity(IGameState state, int id) : base(state, id) {}
 

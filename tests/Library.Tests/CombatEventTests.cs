@@ -2,6 +2,7 @@ using System.Linq;
 using TheInfiniteBlack.Library;
 using TheInfiniteBlack.Library.Client;
 using TheInfiniteBlack.Library.Client.Events;
+using TheInfiniteBlack.Library.Client.Settings;
 using TheInfiniteBlack.Library.Entities;
 using Xunit;
 
@@ -9,7 +10,7 @@ namespace Library.Tests
 {
     public class CombatEventTests
     {
-        private const int NpcId = 2000, OtherId = 1001, RockId = 3000;
+        private const int NpcId = 2000, OtherId = 1001, RockId = 3000, FighterId = 4000;
 
         private static void Attack(IByteBuffer b, int source, int target, int damage, AttackEventType type)
         {
@@ -157,6 +158,41 @@ namespace Library.Tests
                 host.Push(2);
                 Assert.Empty(host.Events.OfType<SoundEventArgs>());
                 Assert.Equal(250, host.Events.OfType<AttackEventArgs>().Count());
+            }
+        }
+
+        [Fact]
+        public void AFighterArrivesUnderDebugAttacksMyShipAndDiesWithASmallBoom()
+        {
+            using (var host = LoggedIn())
+            {
+                host.Push(7, b =>
+                {
+                    Wire.Header(b, EntityType.FIGHTER, FighterId);
+                    Wire.PlayerFields(b, 1000, 101);
+                });
+                var fighter = host.State.Entities.Get<Fighter>(FighterId);
+                Assert.True(host.State.Local.Contains(fighter));
+                var arrival = host.Last<EntityArriveEventArgs>();
+                Assert.Equal("[r]Fighter[-] arrived!", arrival.ToString());
+                var filter = new GameEventsFilter();
+                Assert.False(arrival.IsVisible(filter));
+                filter.Misc.Debug = true;
+                Assert.True(arrival.IsVisible(filter));
+
+                Assert.Equal("[r]Fighter[-] attacks [g]Pilot's Corvette[-] for 30 damage!", Shown(host, FighterId, TestHost.ShipId, 30, AttackEventType.HIT));
+                Assert.Equal(70, host.State.MyShip.Hull);
+                Assert.Same(host.State.MyShip, host.Last<EntityHullChangedEventArgs>().Source);
+                var laser = host.Last<AttackEventArgs>().GetSound(host.Accounts.System, host.State.MySettings);
+                Assert.Equal(SoundEffectType.weapon_laser_5, laser.Type);
+                Assert.InRange(laser.Rate, 1.2f, 1.3f);
+
+                host.Push(8, b => { b.Write(FighterId); b.Write((sbyte)EntityExitType.DESTROYED); });
+                var exit = host.Last<EntityExitEventArgs>();
+                Assert.Equal("[r]Fighter[-] was destroyed!", exit.ToString());
+                Assert.False(host.State.Local.Contains(fighter));
+                var boom = exit.GetSound(host.Accounts.System, host.State.MySettings);
+                Assert.Contains(boom.Type, new[] { SoundEffectType.boom_0, SoundEffectType.boom_1, SoundEffectType.boom_2, SoundEffectType.boom_7 });
             }
         }
     }

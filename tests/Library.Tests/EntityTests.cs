@@ -219,19 +219,14 @@ namespace Library.Tests
             {
                 foreach (EntityType type in Enum.GetValues(typeof(EntityType)))
                 {
-                    if (type == EntityType.FIGHTER || type == EntityType.REPAIR_DRONE || type == EntityType.MINES)
-                    {
-                        Assert.Throws<ArgumentException>(() => type.Create(host.State, 1));
-                        Assert.True(type.CanBeAttacked());
-                        continue;
-                    }
                     Entity e = type.Create(host.State, 1);
                     Assert.Equal(type, e.Type);
                     Assert.Equal(e is CombatEntity, type.CanBeAttacked());
-                    Assert.Equal(e is PlayerCombatEntity, type.CanBeRepaired());
+                    Assert.Equal(e is Ship || e is Planet || e is DefenseEntity, type.CanBeRepaired());
                     Assert.Equal(e is DefenseEntity || e is Planet, type.CanBeDeveloped());
                     Assert.Equal(e is Ship || e is Npc, type.CanBeFollowed());
                 }
+                Assert.Throws<ArgumentException>(() => ((EntityType)99).Create(host.State, 1));
             }
         }
     }

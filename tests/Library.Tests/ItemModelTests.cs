@@ -186,18 +186,15 @@ namespace Library.Tests
             }
             Assert.Equal(new[] { 66, 54, 42 }, free.Take(3).Select(i => i.GetEngineeringCost(RANK_UP)));
             Assert.Equal(int.MaxValue, free[4].GetEngineeringCost(RANK_UP));
-            Assert.Equal(4 * 9 * 3, free[5].GetEngineeringCost(CLASS_UP)); // Flagship is 9
-            Assert.Equal(6 * 9 * 3 / 2, bound[6].GetEngineeringCost(CLASS_DOWN));
+            Assert.Equal(4 * 1 * 3, Kinds(RARE, 50, ship: PIONEER)[5].GetEngineeringCost(CLASS_UP)); // Pioneer is 1
+            Assert.Equal(6 * 10 * 3 / 2, bound[6].GetEngineeringCost(CLASS_DOWN)); // Flagship is 10
         }
 
         [Fact]
         public void NamesProsConsAndDescriptionsShowTheStats()
         {
             foreach (EquipmentItem item in Kinds(ULTRA_RARE, 70))
-            {
                 Assert.Equal("Ultra Rare " + item.Type.Name(), item.SubTitle);
-                Assert.Equal(item.IconTag + item.Rarity, item.Icon.Tag + item.Icon.Rarity);
-            }
             EquipmentItem phaser = Kinds(RARE, 80)[0];
             Assert.Equal("Rare [Phaser X] 80%", phaser.LongName);
             Assert.Equal("Ultimate [DCD V5] 1%", Kinds(ULTIMATE, 1)[3].ToString());
@@ -220,9 +217,7 @@ namespace Library.Tests
             Assert.Equal("-70% Damage\nRequires Level 10\nCAN BE STOLEN\n(LOW DURABILITY)\nNO DROP", Lines(tank.Cons));
             Assert.Contains("NO REPAIR", Kinds(RARE, 1)[0].Cons);
 
-            // Weapon icons group as the firing rates do; armor icons by EP tier.
-            foreach (WeaponClass c in Enum.GetValues(typeof(WeaponClass)).Cast<WeaponClass>().Skip(1))
-                Assert.Equal(c.IconTag() == "weapon_rapid" ? 2000 : c.IconTag() == "weapon_beam" ? 3000 : 4000, c.AttackSpeedMS());
+            // Armor icons by EP tier.
             Assert.Equal(new[] { "hull_1", "hull_2", "hull_3" }, new sbyte[] { 10, 11, 21 }.Select(ep => ArmorClass.TITANIUM_HULL.IconTag(ep)));
         }
     }

@@ -1,3 +1,5 @@
+// Part of the stand-in for the game's server (see Program.cs and the README): not a rebuild of it.
+
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,7 +20,7 @@ namespace GameServer
     /// </summary>
     public class ClientSession
     {
-        // Command ids, server to client (DESIGN.md section 3).
+        // Command ids, server to client, as ClientNet's command switch reads them.
         private const sbyte CmdHandshake = 1;
         private const sbyte CmdAlive = 2;
         private const sbyte CmdShowNotice = 3;
@@ -31,7 +33,7 @@ namespace GameServer
         private const sbyte CmdSetBuyables = 26;
         private const sbyte CmdSetShipBank = 27;
 
-        // Request ids, client to server (DESIGN.md section 4), that get an answer.
+        // Request ids, client to server, as the library's Request classes write them, that get an answer.
         private const sbyte ReqLogin = -67;
         private const sbyte ReqAlive = -1;
         private const sbyte ReqChat = -2;

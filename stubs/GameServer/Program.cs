@@ -1,6 +1,6 @@
 // A stand-in for the game's server, not a rebuild of it. It speaks just enough of the wire format
-// (DESIGN.md sections 2 to 4) for the library and the example client to log in, see a sector with a
-// few entities, chat and move. Nothing it sends is game logic: the world is made up on the spot.
+// (the frames, commands and requests that the library's ClientNet reads and writes) for the library
+// and the example client to log in, see a sector with a few entities, chat and move. Nothing it sends is game logic: the world is made up on the spot.
 //
 // Usage: mono GameServer.exe <port> <key>
 //   port  TCP port to listen on, on 127.0.0.1 only

@@ -1,3 +1,5 @@
+// Part of the stand-in for the game's server (see Program.cs and the README): not a rebuild of it.
+
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -8,8 +10,8 @@ using TheInfiniteBlack.Library.Items;
 namespace GameServer
 {
     /// <summary>
-    /// Turns one request payload into one line of text: id, name and fields as DESIGN.md section 4
-    /// lists them. The login is described by ClientSession, which can decrypt it.
+    /// Turns one request payload into one line of text: id, name and fields as the library's
+    /// Request classes write them. The login is described by ClientSession, which can decrypt it.
     /// </summary>
     public static class RequestPrinter
     {

@@ -65,7 +65,7 @@ namespace Library.Tests
                 Assert.Equal(new sbyte[] { (sbyte)ItemType.WEAPON, (sbyte)ItemRarity.RARE }, new[] { page.Get(), page.Get() });
                 page = host.Server.Expect(-28);
                 Assert.Equal(new sbyte[] { (sbyte)ItemType.SPECIAL, (sbyte)ItemRarity.ULTIMATE }, new[] { page.Get(), page.Get() });
-                ItemRequestTests.AssertNothingSent(host);
+                Assert.Empty(host.Sent());
             }
         }
 
@@ -85,6 +85,10 @@ namespace Library.Tests
                 Assert.Equal("Rare [Composite Hull V] 80%\nBid $1,000 Credits", ask.Text);
                 var bid = host.Server.Expect(-29);
                 Assert.Equal(new[] { AuctionId, 1000 }, new[] { bid.GetInt(), bid.GetInt() });
+                // The server names me the bidder: from then on the auction is watched.
+                CreateAuction(host, Seller, 1000, 50000, TestHost.PlayerId);
+                Assert.EndsWith(" - Bid: $1,000 by Pilot - Buyout: $50,000", host.Last<AuctionUpdatedEventArgs>().ToString());
+                Assert.True(Watched(host, AuctionId));
 
                 // Once someone has bid, the next bid is 5% higher.
                 CreateAuction(host, Seller, 2000, 50000, Rival);
@@ -123,7 +127,7 @@ namespace Library.Tests
                 host.State.DoAuctionBid(auction);
                 host.State.DoAuctionBuyout(auction, CurrencyType.Credits);
                 Assert.Empty(host.Events);
-                ItemRequestTests.AssertNothingSent(host);
+                Assert.Empty(host.Sent());
             }
         }
 
@@ -145,7 +149,7 @@ namespace Library.Tests
                 host.Events.Clear();
                 host.State.DoAuctionCancel(auction);
                 Assert.Empty(host.Events);
-                ItemRequestTests.AssertNothingSent(host);
+                Assert.Empty(host.Sent());
 
                 host.Push(20, b => b.Write(AuctionId));
                 Assert.Equal("Auction Closed! [b][Composite Hull V][-] 80% - Seller: Pilot - Bid: $1,000",
@@ -198,7 +202,7 @@ namespace Library.Tests
                 host.State.DoAuctionPost(common, 100, 0);
                 host.State.DoAuctionPost(ArmorCache.Get(ArmorClass.TITANIUM_HULL, 3, ItemRarity.RARE, 100, false, false), 100, 0);
                 Assert.Empty(host.Events);
-                ItemRequestTests.AssertNothingSent(host);
+                Assert.Empty(host.Sent());
             }
         }
     }

@@ -29,30 +29,9 @@ namespace Library.Tests
             public override void AppendName(StringBuilder sb, bool markup) { sb.Append("Beacon"); }
         }
 
-        /// <summary>
-        /// The next request the client sent, Alive skipped.
-        /// </summary>
-        private static IByteBuffer Next(TestHost host, out sbyte id)
-        {
-            while (true)
-            {
-                var input = host.Server.Receive(out id);
-                if (id != -1)
-                    return input;
-            }
-        }
-
         private static void ExpectNext(TestHost host, sbyte id, int target)
         {
-            sbyte got;
-            var input = Next(host, out got);
-            Assert.Equal(id, got);
-            Assert.Equal(target, input.GetInt());
-        }
-
-        private static string[] Alerts(TestHost host)
-        {
-            return host.Events.OfType<ChatEventArgs>().Where(e => e.Type == ChatType.ALERT).Select(e => e.Text).ToArray();
+            Assert.Equal(target, host.Next(id).GetInt());
         }
 
         [Fact]
@@ -119,7 +98,7 @@ namespace Library.Tests
                     "[y]Garrison is protected by a Defense Platform!",
                     "[y]Intradictor is protected by a Defense Platform!",
                     "[y]Planet is protected by a Defense Platform!",
-                }, Alerts(host));
+                }, host.Alerts());
                 Assert.Null(host.Last<AttackTargetChangedEventArgs>());
                 Assert.Null(s.MyAttackTarget);
 

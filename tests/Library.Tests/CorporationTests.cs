@@ -87,7 +87,7 @@ namespace Library.Tests
             foreach (Action job in jobs)
                 job();
             Assert.Empty(host.Events.OfType<AcceptDeclineWindowEventArgs>());
-            ItemRequestTests.AssertNothingSent(host);
+            Assert.Empty(host.Sent());
             return host.Events.OfType<PopupWindowEventArgs>().Select(e => e.ToString()).ToArray();
         }
 

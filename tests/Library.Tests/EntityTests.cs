@@ -14,30 +14,6 @@ namespace Library.Tests
     {
         private const short Corp = 5;
 
-        // Everything the client sent since the last call, read up to a marker request sent now
-        // (keep-alives skipped); the entity-id requests show their id.
-        private static List<string> Sent(TestHost host)
-        {
-            host.State.Net.Send(new RequestBuffer(-100, 1));
-            var sent = new List<string>();
-            while (true)
-            {
-                sbyte id;
-                IByteBuffer b = host.Server.Receive(out id);
-                if (id == -100)
-                    return sent;
-                if (id == -4 || id == -5 || id == -6 || id == -7 || id == -8)
-                    sent.Add(id + ":" + b.GetInt());
-                else if (id != -1)
-                    sent.Add(id.ToString());
-            }
-        }
-
-        private static IEnumerable<string> Alerts(TestHost host)
-        {
-            return host.Events.OfType<ChatEventArgs>().Select(e => e.Text);
-        }
-
         private static T Get<T>(TestHost host, int id) where T : Entity
         {
             return host.State.Entities.Get<T>(id);
@@ -48,7 +24,7 @@ namespace Library.Tests
             var host = new TestHost();
             // The own ship comes again in the location, now in a corporation.
             host.LogIn(new[] { Wire.ShipOf(TestHost.ShipId, TestHost.PlayerId, Corp) }.Concat(entities).ToArray());
-            Sent(host);
+            host.Sent();
             return host;
         }
 
@@ -116,12 +92,12 @@ namespace Library.Tests
             {
                 var npc = Get<Npc>(host, 3001);
                 npc.OnClick();
-                Assert.Equal(new[] { "-4:3001" }, Sent(host));
+                Assert.Equal(new[] { "-4:3001" }, host.Sent());
                 Assert.Equal("Attacking [r]Raider[-]!", host.Last<AttackTargetChangedEventArgs>().ToString());
                 Assert.Same(npc, host.State.MyAttackTarget);
 
                 npc.OnClick();
-                Assert.Empty(Sent(host));
+                Assert.Empty(host.Sent());
                 Assert.Same(npc, host.Last<ShowEntityDetailEventArgs>().Entity);
             }
         }
@@ -137,24 +113,24 @@ namespace Library.Tests
                     var target = Get<CombatEntity>(host, id);
                     int details = host.Events.OfType<ShowEntityDetailEventArgs>().Count();
                     target.OnClick(); // not the target: details only
-                    Assert.Empty(Sent(host));
+                    Assert.Empty(host.Sent());
                     Assert.Equal(details + 1, host.Events.OfType<ShowEntityDetailEventArgs>().Count());
 
                     target.OnLongPress(); // attacks, and follows what can be followed
                     bool follows = id != 4001;
-                    Assert.Equal(follows ? new[] { "-4:" + id, "-5:" + id } : new[] { "-4:" + id }, Sent(host));
+                    Assert.Equal(follows ? new[] { "-4:" + id, "-5:" + id } : new[] { "-4:" + id }, host.Sent());
 
                     target.OnClick(); // the current target: stops attacking, and following
-                    Assert.Equal(follows ? new[] { "-4:" + int.MinValue, "-5:" + int.MinValue } : new[] { "-4:" + int.MinValue }, Sent(host));
+                    Assert.Equal(follows ? new[] { "-4:" + int.MinValue, "-5:" + int.MinValue } : new[] { "-4:" + int.MinValue }, host.Sent());
                     Assert.Equal("Stopped attacking.", host.Last<AttackTargetChangedEventArgs>().ToString());
                     Assert.Null(host.State.MyFollowTarget);
                 }
 
                 // A follow on a friend is kept by a long press on an enemy.
                 host.State.DoFollow(Get<Ship>(host, 2004));
-                Sent(host);
+                host.Sent();
                 Get<Npc>(host, 3001).OnLongPress();
-                Assert.Equal(new[] { "-4:3001" }, Sent(host));
+                Assert.Equal(new[] { "-4:3001" }, host.Sent());
                 Assert.Same(Get<Ship>(host, 2004), host.State.MyFollowTarget);
             }
         }
@@ -169,18 +145,18 @@ namespace Library.Tests
                     var target = Get<PlayerCombatEntity>(host, id);
                     host.State.MySettings.EntityList.TapToRepair = true;
                     target.OnClick();
-                    Assert.Equal(new[] { "-8:" + id }, Sent(host));
+                    Assert.Equal(new[] { "-8:" + id }, host.Sent());
                     target.OnLongPress();
-                    Assert.Empty(Sent(host));
+                    Assert.Empty(host.Sent());
                     Assert.Same(target, host.Last<ShowEntityDetailEventArgs>().Entity);
 
                     host.State.MySettings.EntityList.TapToRepair = false;
                     host.Events.Clear();
                     target.OnClick();
-                    Assert.Empty(Sent(host));
+                    Assert.Empty(host.Sent());
                     Assert.Same(target, host.Last<ShowEntityDetailEventArgs>().Entity);
                     target.OnLongPress();
-                    Assert.Equal(new[] { "-8:" + id }, Sent(host));
+                    Assert.Equal(new[] { "-8:" + id }, host.Sent());
                 }
             }
         }
@@ -194,21 +170,21 @@ namespace Library.Tests
                 Get<Entity>(host, 7001).OnClick();
                 Get<Entity>(host, 6001).OnClick();
                 Get<Entity>(host, 6003).OnLongPress();
-                Assert.Equal(new[] { "-4:7001", "-7:6001", "-6:6003" }, Sent(host));
+                Assert.Equal(new[] { "-4:7001", "-7:6001", "-6:6003" }, host.Sent());
 
                 // The intradictor's tap reaches DoAttack, which the platform here refuses.
                 Get<Entity>(host, 7002).OnLongPress();
-                Assert.Empty(Sent(host));
-                Assert.Contains("[y]Intradictor is protected by a Defense Platform!", Alerts(host));
+                Assert.Empty(host.Sent());
+                Assert.Contains("[y]Intradictor is protected by a Defense Platform!", host.Alerts());
 
                 var port = Get<StarPort>(host, 6002);
                 port.OnClick();
                 Assert.Same(port, host.Last<ShowEntityDetailEventArgs>().Entity);
                 port.OnLongPress(); // no credits yet
-                Assert.Contains("[y]Repair Failed - Requires at least $1 Credit!", Alerts(host));
+                Assert.Contains("[y]Repair Failed - Requires at least $1 Credit!", host.Alerts());
                 host.Push(25, b => { b.Write(10); b.Write(0); b.Write(0); b.Write(0); b.Write((sbyte)0); });
                 port.OnLongPress();
-                Assert.Equal(new[] { "-9" }, Sent(host));
+                Assert.Equal(new[] { "-9" }, host.Sent());
             }
         }
 

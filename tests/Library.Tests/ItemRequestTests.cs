@@ -73,22 +73,6 @@ namespace Library.Tests
             return ask;
         }
 
-        /// <summary>
-        /// Sends a marker and checks that it is the next request (past keep-alives): nothing else went out.
-        /// </summary>
-        internal static void AssertNothingSent(TestHost host)
-        {
-            host.State.Net.Send(RequestTradeCancel.Create());
-            sbyte id;
-            do host.Server.Receive(out id); while (id == -1);
-            Assert.Equal(-45, id);
-        }
-
-        private static string Alerts(TestHost host)
-        {
-            return string.Join("|", host.Events.OfType<ChatEventArgs>().Select(e => e.ToString()));
-        }
-
         [Fact]
         public void EquipUnequipsTheSlotFirstAndAsksBeforeBinding()
         {
@@ -100,7 +84,7 @@ namespace Library.Tests
                 Assert.Same(Bound, EquipmentItem.Execute(host.Server.Expect(-26)));
                 Assert.Equal("WARNING - Bind On Equip", ask.Title);
                 Assert.StartsWith("[Carbide Hull IV] will Bind-On-Equip", ask.Text);
-                Assert.Equal("[y][g]Un-Equipping [w][Titanium Hull III][-] 100%...", Alerts(host));
+                Assert.Equal(new[] { "[g]Un-Equipping [w][Titanium Hull III][-] 100%..." }, host.Alerts());
             }
         }
 
@@ -111,7 +95,7 @@ namespace Library.Tests
             {
                 host.State.DoItemEquip(Plain);
                 Assert.Same(Plain, EquipmentItem.Execute(host.Server.Expect(-26)));
-                Assert.Equal("[y][g]Equipping [w][Titanium Hull III][-] 100%...", Alerts(host));
+                Assert.Equal(new[] { "[g]Equipping [w][Titanium Hull III][-] 100%..." }, host.Alerts());
                 Assert.Empty(host.Events.OfType<AcceptDeclineWindowEventArgs>());
 
                 host.Events.Clear();
@@ -119,7 +103,7 @@ namespace Library.Tests
                 host.State.DoItemUnequip(Plain); // not equipped
                 host.State.DoItemEquip(null);
                 Assert.Empty(host.Events);
-                AssertNothingSent(host);
+                Assert.Empty(host.Sent());
             }
         }
 
@@ -166,7 +150,7 @@ namespace Library.Tests
             {
                 StarPort port = host.State.Local.StarPort;
                 host.State.DoItemJettison(NoDrop);
-                Assert.Equal("[y]Request Failed - Item is NO DROP", Alerts(host));
+                Assert.Equal(new[] { "Request Failed - Item is NO DROP" }, host.Alerts());
 
                 host.Events.Clear();
                 host.State.DoItemJettison(Plain);                            // not carried
@@ -175,7 +159,7 @@ namespace Library.Tests
                 host.State.DoItemBuy(port, Bound, CurrencyType.RewardPoints); // no such price
                 host.State.DoItemBuy(null, Bound, CurrencyType.Credits);
                 Assert.Empty(host.Events);
-                AssertNothingSent(host);
+                Assert.Empty(host.Sent());
 
                 Bank(host, Rare); // a banked item sells too
                 Confirm(host, () => host.State.DoItemSell(port, Rare));
@@ -191,7 +175,7 @@ namespace Library.Tests
                 // Before SetBuyables both caps are 0.
                 host.State.DoItemToBank(Plain);
                 host.State.DoItemFromGarrison(Bound);
-                Assert.Equal("[y][y]Request Failed - Bank is full!|[y][y]Request Failed - Inventory is full!", Alerts(host));
+                Assert.Equal(new[] { "[y]Request Failed - Bank is full!", "[y]Request Failed - Inventory is full!" }, host.Alerts());
 
                 Buyables(host, 1, 3);
                 host.State.DoItemToBank(Plain);
@@ -208,10 +192,10 @@ namespace Library.Tests
                 host.Events.Clear();
                 host.State.DoItemToBank(Plain); // the bank now holds its 1
                 host.State.DoItemToGarrison(NoDrop);
-                Assert.Equal("[y][y]Request Failed - Bank is full!|[y]Request Failed - Item is NO DROP", Alerts(host));
+                Assert.Equal(new[] { "[y]Request Failed - Bank is full!", "Request Failed - Item is NO DROP" }, host.Alerts());
                 Buyables(host, 1, 2);
                 host.State.DoItemFromBank(Rare); // the ship carries its 2
-                Assert.EndsWith("Inventory is full!", Alerts(host));
+                Assert.EndsWith("Inventory is full!", host.Alerts().Last());
 
                 // Another corporation's garrison: nothing moves, silently.
                 host.Push(7, Wire.Garrison(GarrisonId, 8, Bound));
@@ -220,7 +204,7 @@ namespace Library.Tests
                 host.State.DoItemToGarrison(Plain);
                 host.State.DoItemFromGarrison(Bound);
                 Assert.Empty(host.Events);
-                AssertNothingSent(host);
+                Assert.Empty(host.Sent());
             }
         }
 
@@ -247,7 +231,7 @@ namespace Library.Tests
                 host.State.DoItemEngineer(EngineeringType.CLASS_UP, Rare);    // armor keeps its class
                 host.State.DoItemEngineer(EngineeringType.RARITY, Bound);     // neither carried nor banked
                 Assert.Empty(host.Events);
-                AssertNothingSent(host);
+                Assert.Empty(host.Sent());
             }
         }
 
@@ -269,7 +253,7 @@ namespace Library.Tests
 
                 host.State.DoRequestInventory((Ship)null);
                 host.State.DoRequestStats(null);
-                AssertNothingSent(host);
+                Assert.Empty(host.Sent());
 
                 host.Push(7, b => Wire.Ship(b, OtherShipId, 200, inventory: new[] { Rare, Plain }));
                 Assert.Equal(new[] { Rare, Plain }, other.Inventory);

@@ -16,25 +16,9 @@ namespace Library.Tests
         private const int AsteroidId = 2500, CargoId = 2600, StarPortId = 2700, PlanetId = 2100, GarrisonId = 2200;
         private const int OtherId = 3000, FullId = 3100;
 
-        private static IByteBuffer Next(TestHost host, sbyte id)
-        {
-            sbyte got;
-            IByteBuffer input;
-            do
-                input = host.Server.Receive(out got);
-            while (got == -1);
-            Assert.Equal(id, got);
-            return input;
-        }
-
         private static sbyte[] Bytes(IByteBuffer input, int count)
         {
             return Enumerable.Range(0, count).Select(i => input.Get()).ToArray();
-        }
-
-        private static string[] Alerts(TestHost host)
-        {
-            return host.Events.OfType<ChatEventArgs>().Where(e => e.Type == ChatType.ALERT).Select(e => e.Text).ToArray();
         }
 
         private static void SetBank(TestHost host, int credits, int blackDollars)
@@ -54,7 +38,7 @@ namespace Library.Tests
             {
                 host.LogIn(Wire.Asteroid(AsteroidId));
                 host.State.DoHarvest(host.State.Entities.Get<Asteroid>(AsteroidId));
-                Assert.Equal(AsteroidId, Next(host, -7).GetInt());
+                Assert.Equal(AsteroidId, host.Next(-7).GetInt());
 
                 host.Push(12, b => { b.Write(TestHost.ShipId); b.Write(AsteroidId); });
                 Assert.Equal("[g]Pilot's Corvette[-] harvests [w]Metal Asteroid[-]!", host.Last<HarvestEventArgs>().ToString());
@@ -72,11 +56,11 @@ namespace Library.Tests
                 host.Push(28, b => { b.Write((sbyte)3); b.Write(9400); });
                 Assert.Equal("Next Harvest in 9s", host.State.HarvestStatus);
                 host.State.DoHarvest(asteroid);
-                Assert.Equal(new[] { "[y]Harvest Failed - Wait 9 seconds!" }, Alerts(host));
+                Assert.Equal(new[] { "[y]Harvest Failed - Wait 9 seconds!" }, host.Alerts());
 
                 host.Push(28, b => { b.Write((sbyte)3); b.Write(0); });
                 host.State.DoHarvest(asteroid);
-                Assert.Equal(AsteroidId, Next(host, -7).GetInt());
+                Assert.Equal(AsteroidId, host.Next(-7).GetInt());
             }
         }
 
@@ -87,7 +71,7 @@ namespace Library.Tests
             {
                 host.LogIn(Wire.Cargo(CargoId, ResourceType.METAL, 3));
                 host.State.DoLoot(host.State.Entities.Get<CargoEntity>(CargoId));
-                Assert.Equal(CargoId, Next(host, -6).GetInt());
+                Assert.Equal(CargoId, host.Next(-6).GetInt());
             }
         }
 
@@ -105,10 +89,10 @@ namespace Library.Tests
                 host.State.DoLoot(get(CargoId + 1));
                 host.State.DoLoot(get(CargoId + 2));
                 host.State.DoLoot(null);
-                Assert.Equal(Enumerable.Repeat("[y]Loot Failed - Storage is full!", 4), Alerts(host));
+                Assert.Equal(Enumerable.Repeat("[y]Loot Failed - Storage is full!", 4), host.Alerts());
 
                 host.State.DoLoot(get(CargoId + 3));
-                Assert.Equal(CargoId + 3, Next(host, -6).GetInt());
+                Assert.Equal(CargoId + 3, host.Next(-6).GetInt());
             }
         }
 
@@ -121,11 +105,11 @@ namespace Library.Tests
                 GameState s = host.State;
                 s.DoResourcesJettison(0, -1, 0, 0, 0);
                 s.DoResourcesJettison(100, -3, 2, 9, 1);
-                Assert.Equal(new sbyte[] { 5, 0, 2, 2, 1 }, Bytes(Next(host, -14), 5));
+                Assert.Equal(new sbyte[] { 5, 0, 2, 2, 1 }, Bytes(host.Next(-14), 5));
 
                 s.DoResourcesTransfer(null, 1, 1, 1, 1, 1);
                 s.DoResourcesTransfer(s.Entities.Get<Ship>(OtherId), 1, 100, 0, -2, 5);
-                var input = Next(host, -15);
+                var input = host.Next(-15);
                 Assert.Equal(new sbyte[] { 1, 4, 0, 0, 1 }, Bytes(input, 5));
                 Assert.Equal(OtherId, input.GetInt());
             }
@@ -139,7 +123,7 @@ namespace Library.Tests
                 host.LogIn(Wire.StarPort(StarPortId));
                 // Each request as "ResourceType:amount".
                 Func<sbyte, int, string> read = (id, n) => string.Join(" ",
-                    Enumerable.Range(0, n).Select(i => { var input = Next(host, id); return input.Get() + ":" + input.Get(); }));
+                    Enumerable.Range(0, n).Select(i => { var input = host.Next(id); return input.Get() + ":" + input.Get(); }));
                 host.State.DoResourcesSellAll();
                 Assert.Equal("1:5 2:4 3:5 4:2 5:1", read(-16, 5));
                 host.State.DoResourcesSellAllExceptMetals();
@@ -159,7 +143,7 @@ namespace Library.Tests
                 host.State.DoResourcesSell(1, 1, 1, 1, 1);
                 host.State.DoResourcesBuy(1, 1, 1, 1, 1);
                 host.State.DoResourcesJettison(1, 0, 0, 0, 0);
-                Assert.Equal(new sbyte[] { 1, 0, 0, 0, 0 }, Bytes(Next(host, -14), 5));
+                Assert.Equal(new sbyte[] { 1, 0, 0, 0, 0 }, Bytes(host.Next(-14), 5));
             }
         }
 
@@ -170,7 +154,7 @@ namespace Library.Tests
             {
                 host.LogIn(Wire.ShipOf(OtherId, 300));
                 host.State.DoRepair(host.State.Entities.Get<Ship>(OtherId));
-                Assert.Equal(OtherId, Next(host, -8).GetInt());
+                Assert.Equal(OtherId, host.Next(-8).GetInt());
             }
         }
 
@@ -190,11 +174,11 @@ namespace Library.Tests
                     "[y]Repair Failed - Invalid target!",
                     "[y]Repair Failed - Already fully repaired!",
                     "[y]Repair Failed - Requires at least 1 Metal!",
-                }, Alerts(host));
+                }, host.Alerts());
 
                 host.Push(11, b => { b.Write(TestHost.ShipId); b.Write(FullId); b.Write((short)0); b.Write((sbyte)AttackEventType.GRAPPLE); });
                 s.DoRepair(s.Entities.Get<Ship>(FullId));
-                Assert.Equal(FullId, Next(host, -8).GetInt());
+                Assert.Equal(FullId, host.Next(-8).GetInt());
             }
         }
 
@@ -210,11 +194,11 @@ namespace Library.Tests
                 {
                     "[y]Repair Failed - There is no starport nearby!",
                     "[y]Repair Failed - Requires at least $1 Credit!",
-                }, Alerts(host));
+                }, host.Alerts());
 
                 SetBank(host, 1, 0);
                 host.State.DoRepairWith(host.State.Local.StarPort);
-                Next(host, -9);
+                host.Next(-9);
             }
         }
 
@@ -227,14 +211,14 @@ namespace Library.Tests
                 var planet = host.State.Entities.Get<Planet>(PlanetId);
                 host.State.DoDevelopment(host.State.MyShip, ResourceType.GAS);
                 host.State.DoDevelopment(planet, ResourceType.METAL);
-                var input = Next(host, -12);
+                var input = host.Next(-12);
                 Assert.Equal(PlanetId, input.GetInt());
                 Assert.Equal((sbyte)ResourceType.METAL, input.Get());
                 Assert.Equal(0, host.State.MyShip.Metals);
 
                 host.State.DoDevelopment(planet, ResourceType.METAL);
                 host.State.DoDevelopment(planet, ResourceType.GAS);
-                input = Next(host, -12);
+                input = host.Next(-12);
                 Assert.Equal(PlanetId, input.GetInt());
                 Assert.Equal((sbyte)ResourceType.GAS, input.Get());
             }
@@ -252,7 +236,7 @@ namespace Library.Tests
                 host.State.DoDevelopment(garrison, 1001);
                 host.State.DoDevelopment(host.State.MyShip, 10);
                 host.State.DoDevelopment(garrison, 1000);
-                var input = Next(host, -13);
+                var input = host.Next(-13);
                 Assert.Equal(GarrisonId, input.GetInt());
                 Assert.Equal(1000, input.GetInt());
             }

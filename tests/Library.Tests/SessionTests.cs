@@ -217,6 +217,9 @@ namespace Library.Tests
                 Assert.Null(host.State.MyLoc);
                 sbyte id;
                 Assert.ThrowsAny<Exception>(() => host.Server.Receive(out id));
+                // The host keeps calling OnUpdate after a disconnect, and nothing throws.
+                host.State.OnUpdate();
+                host.State.OnUpdate();
             }
         }
 

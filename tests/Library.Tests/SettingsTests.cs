@@ -15,39 +15,6 @@ namespace Library.Tests
     {
         private const int NpcId = 2000, OtherId = 1001, RockId = 3000;
 
-        private static void Auction(IByteBuffer b, int id, int owner, int bidder)
-        {
-            b.Write(id);
-            WeaponCache.Get(WeaponClass.RAIL_GUN, 1, ItemRarity.COMMON, 100, false, false).Write(b);
-            b.Write(owner);
-            b.Write(100);
-            b.Write(500);
-            b.Write((short)5);
-            b.Write(bidder);
-        }
-
-        [Fact]
-        public void LoginKeepsTheAccountAndDisconnectSavesIt()
-        {
-            using (var host = new TestHost())
-            {
-                host.Accounts.System.RememberPassword = false;
-                host.LogIn();
-                var account = host.State.MyAccount;
-                Assert.Equal("Pilot", account.Name);
-                Assert.Equal(host.Login.ServerID, account.ServerID);
-                Assert.Equal("", account.Password);
-
-                host.Accounts.System.RememberPassword = true;
-                host.State.Disconnect("Bye");
-                Assert.Equal("secret", account.Password);
-                Assert.Null(host.State.MySettings);
-                // The host keeps calling OnUpdate after a disconnect: nothing more is saved, nothing throws.
-                host.State.OnUpdate();
-                host.State.OnUpdate();
-            }
-        }
-
         [Fact]
         public void RefreshFindsTheAccountByNameAndServer()
         {
@@ -63,34 +30,6 @@ namespace Library.Tests
                 var elsewhere = host.Accounts.Refresh(host.State.MyPlayer, null, "x", (sbyte)(host.Login.ServerID + 1));
                 Assert.NotSame(mine, elsewhere);
                 Assert.False(elsewhere.Settings.Social.IsIgnore("Eve"));
-            }
-        }
-
-        [Fact]
-        public void AuctionsOfMineOrBidOnByMeAreWatchedUntilRemoved()
-        {
-            using (var host = new TestHost())
-            {
-                host.LogIn();
-                host.Push(19, b => Auction(b, 1, TestHost.PlayerId, int.MinValue));
-                host.Push(19, b => Auction(b, 2, 101, int.MinValue));
-                Assert.True(AuctionTests.Watched(host, 1));
-                Assert.False(AuctionTests.Watched(host, 2));
-                Assert.Equal(2, host.Events.OfType<AuctionUpdatedEventArgs>().Count());
-                Assert.EndsWith(" - Seller: Pilot - Bid: $100 - Buyout: $500", host.Events.OfType<AuctionUpdatedEventArgs>().First().ToString());
-
-                host.Push(19, b => Auction(b, 2, 101, TestHost.PlayerId));
-                Assert.True(AuctionTests.Watched(host, 2));
-                Assert.EndsWith(" - Bid: $100 by Pilot - Buyout: $500", host.Last<AuctionUpdatedEventArgs>().ToString());
-
-                host.Push(20, b => b.Write(1));
-                Assert.False(AuctionTests.Watched(host, 1));
-                Assert.True(AuctionTests.Watched(host, 2));
-                Assert.Equal(1, host.Last<AuctionRemovedEventArgs>().Auction.ID);
-                Assert.StartsWith("Auction Closed! ", host.Last<AuctionRemovedEventArgs>().ToString());
-                host.Push(20, b => b.Write(1));
-                Assert.Single(host.Events.OfType<AuctionRemovedEventArgs>());
-                Assert.Null(host.State.Auctions.Remove(1));
             }
         }
 

@@ -15,31 +15,6 @@ namespace Library.Tests
         private static readonly Action<IByteBuffer> Earth = Wire.Planet(0); // friendly by its id; a COLONY
         private static readonly Action<IByteBuffer> EnemyPlanet = Wire.Planet(4001, 9);
 
-        // Everything the client sent since the last call, read up to a marker request sent now
-        // (keep-alives skipped), each with its fields.
-        private static List<string> Sent(TestHost host)
-        {
-            host.State.Net.Send(new RequestBuffer(-100, 1));
-            var sent = new List<string>();
-            while (true)
-            {
-                sbyte id;
-                IByteBuffer b = host.Server.Receive(out id);
-                if (id == -100)
-                    return sent;
-                switch (id)
-                {
-                    case -1: break;
-                    case -2: sent.Add("-2:" + b.GetString() + ":" + (ChatType)b.Get() + ":" + b.GetString()); break;
-                    case -33: sent.Add("-33:" + (ShipClass)b.Get()); break;
-                    case -34: sent.Add("-34:" + b.Get() + string.Concat(Enumerable.Range(0, 7).Select(i => ":" + b.GetInt()))); break;
-                    case -35: sent.Add("-35:" + (ShipClass)b.Get() + ":" + b.GetBool()); break;
-                    case -38: sent.Add("-38:" + b.Get()); break;
-                    default: sent.Add(id.ToString()); break;
-                }
-            }
-        }
-
         private static TestHost LogIn(int credits, int blackDollars, int rewardHundredths, int combatPoints, params ShipClass[] owned)
         {
             var host = new TestHost();
@@ -58,7 +33,7 @@ namespace Library.Tests
                 foreach (ShipClass ship in owned)
                     b.Write((sbyte)ship);
             });
-            Sent(host);
+            host.Sent();
             host.Events.Clear();
             return host;
         }
@@ -75,9 +50,9 @@ namespace Library.Tests
             host.Events.Clear();
             host.State.DoBuyShip(ship, currency);
             var ask = host.Last<AcceptDeclineWindowEventArgs>();
-            Assert.Empty(Sent(host));
+            Assert.Empty(host.Sent());
             host.State.Net.Send(ask.Accept);
-            return ask.Title + ": " + ask.Text + " => " + string.Join(",", Sent(host));
+            return ask.Title + ": " + ask.Text + " => " + string.Join(",", host.Sent());
         }
 
         [Fact]
@@ -133,7 +108,7 @@ namespace Library.Tests
                     "You may only do that at a friendly planet!",
                 }, host.Events.OfType<PopupWindowEventArgs>().Select(e => e.Text));
                 Assert.Empty(host.Events.OfType<AcceptDeclineWindowEventArgs>());
-                Assert.Empty(Sent(host));
+                Assert.Empty(host.Sent());
             }
         }
 
@@ -169,16 +144,16 @@ namespace Library.Tests
             {
                 host.State.DoSwapShips(ShipClass.Frigate, 0);
                 Assert.Equal("[g]Changing to the Frigate...", host.Events.OfType<ChatEventArgs>().Last().Text);
-                Assert.Equal(new[] { "-33:Frigate" }, Sent(host));
+                Assert.Equal(new[] { "-33:Frigate" }, host.Sent());
 
                 host.State.DoSwapShips(ShipClass.Cruiser, 3); // not owned: only the skin
-                Assert.Equal(new[] { "-34:3:0:0:0:0:0:0:0" }, Sent(host));
+                Assert.Equal(new[] { "-34:3:0:0:0:0:0:0:0" }, host.Sent());
                 Assert.Equal(3, host.State.MyPlayer.ShipSkin);
 
                 host.State.DoSwapShips(ShipClass.Corvette, 3); // the current ship, the same skin
                 MoveTo(host, EnemyPlanet);
                 host.State.DoSwapShips(ShipClass.Frigate, 3);
-                Assert.Empty(Sent(host));
+                Assert.Empty(host.Sent());
             }
         }
 

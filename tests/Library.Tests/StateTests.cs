@@ -14,23 +14,6 @@ namespace Library.Tests
 
         private static readonly WeaponItem Gun = WeaponCache.Get(WeaponClass.AGONY, 3, ItemRarity.RARE, 90, false, false);
 
-        // The next request the client sent, Alive skipped.
-        private static IByteBuffer Next(TestHost host, sbyte expected)
-        {
-            sbyte id;
-            IByteBuffer input;
-            do
-                input = host.Server.Receive(out id);
-            while (id == -1);
-            Assert.Equal(expected, id);
-            return input;
-        }
-
-        private static string[] Alerts(TestHost host)
-        {
-            return host.Events.OfType<ChatEventArgs>().Where(e => e.Type == ChatType.ALERT).Select(e => e.Text).ToArray();
-        }
-
         private static string Text<T>(TestHost host) where T : GameEventArgs
         {
             return host.Last<T>().ToString();
@@ -188,14 +171,14 @@ namespace Library.Tests
             Bank(host, 0, 30000);
             state.DoPurchase(PurchaseItem.EarthJump);
             state.DoPurchase(PurchaseItem.CorpJump);
-            Assert.True(Next(host, -11).GetBool());
+            Assert.True(host.Next(-11).GetBool());
 
             host.Push(6, b => Wire.Location(b, 40, 39));
             state.DoPurchase(PurchaseItem.EarthJump);
-            Assert.False(Next(host, -11).GetBool());
+            Assert.False(host.Next(-11).GetBool());
             state.DoPurchase(PurchaseItem.FullRepair);
             state.DoPurchase(PurchaseItem.FullRepair);
-            Next(host, -10);
+            host.Next(-10);
             Assert.Equal(new[]
             {
                 "[y]Corp Jump Failed - Requires 25 BlackDollars!",
@@ -204,15 +187,15 @@ namespace Library.Tests
                 "[g]Requesting Earth Jump...",
                 "[g]Requesting Full Repair...",
                 "[y]Repair Failed - Wait 3 seconds!",
-            }, Alerts(host));
+            }, host.Alerts());
 
             state.DoPurchase(PurchaseItem.WyrdReaper);
             var confirm = host.Last<AcceptDeclineWindowEventArgs>();
             Assert.Equal("[y]Purchase - Wyrd Reaper[-]: Purchase 'Wyrd Reaper' for 25,000 BlackDollars", confirm.ToString());
             state.Net.Send(confirm.Accept);
             state.Net.Send(confirm.Accept);
-            Assert.Equal(5, Next(host, -38).Get());
-            Assert.Equal(5, Next(host, -38).Get());
+            Assert.Equal(5, host.Next(-38).Get());
+            Assert.Equal(5, host.Next(-38).Get());
         }
 
         [Fact]
@@ -232,14 +215,14 @@ namespace Library.Tests
             var trade = host.Last<TradeEventArgs>();
             Assert.Equal("Trade: [g]Pilot[-] offers $500 - [w]Bob[-] offers 3 BlackDollars, [b][Agony III][-] (Final)", trade.ToString());
             trade.Cancel();
-            Next(host, -45);
+            host.Next(-45);
 
             host.Push(3, b => b.Write((sbyte)NoticeType.TradeFailCancel));
             Assert.Equal("[y]Trade Failed or Cancelled![-]", Text<TradeFailedEventArgs>(host));
 
             host.State.MySettings.Social.RejectTrades = true;
             host.Push(16, offer);
-            Next(host, -45);
+            host.Next(-45);
             Assert.Single(host.Events.OfType<TradeEventArgs>());
             Assert.Equal("[y]Trade Request Auto-Rejected", host.Events.OfType<ChatEventArgs>().Last().Text);
         }
@@ -251,7 +234,7 @@ namespace Library.Tests
             host.LogIn();
             host.Push(3, b => b.Write((sbyte)9));
             Assert.Equal("Notice 9 received from the server.", Text<PopupWindowEventArgs>(host));
-            Assert.Equal(new[] { "[y]Notice 9 received from the server." }, Alerts(host));
+            Assert.Equal(new[] { "[y]Notice 9 received from the server." }, host.Alerts());
 
             int from = host.Events.Count;
             host.Server.Send(3, b => b.Write((sbyte)NoticeType.ExploreBonus));

@@ -7,6 +7,8 @@ using TheInfiniteBlack.Library;
 using TheInfiniteBlack.Library.Client;
 using TheInfiniteBlack.Library.Client.Events;
 using TheInfiniteBlack.Library.Entities;
+using TheInfiniteBlack.Library.Network;
+using Xunit;
 
 namespace Library.Tests
 {
@@ -83,6 +85,55 @@ namespace Library.Tests
             int from = Events.Count;
             Pump(() => Events.Skip(from).Any(e => e.ToString().EndsWith("New Sector Explored!")));
             Events.RemoveAt(Events.FindLastIndex(e => e.ToString().EndsWith("New Sector Explored!")));
+        }
+
+        /// <summary>
+        /// The next request the client sent, keep-alives skipped; it must have the expected id.
+        /// </summary>
+        public IByteBuffer Next(sbyte expected)
+        {
+            sbyte id;
+            IByteBuffer input;
+            do
+                input = Server.Receive(out id);
+            while (id == -1);
+            Assert.Equal(expected, id);
+            return input;
+        }
+
+        /// <summary>
+        /// Everything the client sent since the last call, read up to a marker request sent now
+        /// (keep-alives skipped); the entity-id, chat and ship requests show their fields.
+        /// </summary>
+        public List<string> Sent()
+        {
+            State.Net.Send(new RequestBuffer(-100, 1));
+            var sent = new List<string>();
+            while (true)
+            {
+                sbyte id;
+                IByteBuffer b = Server.Receive(out id);
+                switch (id)
+                {
+                    case -100: return sent;
+                    case -1: break;
+                    case -2: sent.Add("-2:" + b.GetString() + ":" + (ChatType)b.Get() + ":" + b.GetString()); break;
+                    case -4: case -5: case -6: case -7: case -8: sent.Add(id + ":" + b.GetInt()); break;
+                    case -33: sent.Add("-33:" + (ShipClass)b.Get()); break;
+                    case -34: sent.Add("-34:" + b.Get() + string.Concat(Enumerable.Range(0, 7).Select(i => ":" + b.GetInt()))); break;
+                    case -35: sent.Add("-35:" + (ShipClass)b.Get() + ":" + b.GetBool()); break;
+                    case -38: sent.Add("-38:" + b.Get()); break;
+                    default: sent.Add(id.ToString()); break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The texts of the alerts shown so far.
+        /// </summary>
+        public string[] Alerts()
+        {
+            return Events.OfType<ChatEventArgs>().Where(e => e.Type == ChatType.ALERT).Select(e => e.Text).ToArray();
         }
 
         public void Handshake(sbyte version = 86)

@@ -187,7 +187,10 @@ namespace Library.Tests
                 Assert.Equal(SoundEffectType.weapon_laser_5, laser.Type);
                 Assert.InRange(laser.Rate, 1.2f, 1.3f);
 
+                fighter.OnClick(); // a tap attacks it, until it is destroyed
+                Assert.Same(fighter, host.State.MyAttackTarget);
                 host.Push(8, b => { b.Write(FighterId); b.Write((sbyte)EntityExitType.DESTROYED); });
+                Assert.Null(host.State.MyAttackTarget);
                 var exit = host.Last<EntityExitEventArgs>();
                 Assert.Equal("[r]Fighter[-] was destroyed!", exit.ToString());
                 Assert.False(host.State.Local.Contains(fighter));

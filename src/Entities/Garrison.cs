@@ -91,7 +91,7 @@ namespace TheInfiniteBlack.Library.Entities {
 		/// </summary>
 		protected internal override void Set(IByteBuffer input) {
 			base.Set(input);
-			int itemCount = input.Get();
+			int itemCount = input.Get() & 0xFF;
 			var items = new List<EquipmentItem>(itemCount);
 			for (int i = 0; i < itemCount; i++) {
 				var item = EquipmentItem.Execute(input);

@@ -1010,7 +1010,7 @@ namespace TheInfiniteBlack.Library.Entities
             _special = EquipmentItem.Execute(input) as SpecialItem;
             // Count is one byte, so the list holds at most 255 entries. Null items are dropped but
             // their bytes are still read, so the list can be shorter than the count.
-            int itemCount = input.Get();
+            int itemCount = input.Get() & 0xFF;
             List<EquipmentItem> items = new List<EquipmentItem>(itemCount);
             for (int i = 0; i < itemCount; i++)
             {

@@ -71,7 +71,7 @@ namespace TheInfiniteBlack.Library.Entities
         /// </summary>
         protected internal override void Set(IByteBuffer input)
         {
-            int itemCount = input.Get();
+            int itemCount = input.Get() & 0xFF;
             List<EquipmentItem> items = new List<EquipmentItem>(itemCount);
             for (int i = 0; i < itemCount; i++)
             {

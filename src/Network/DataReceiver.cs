@@ -12,8 +12,11 @@ namespace TheInfiniteBlack.Library.Network {
 			if (Connected)
 				Disconnect("Re-Connecting");
 
+			// Bytes left from a frame the old connection cut off are not part of the new stream.
+			_readIndex = _writeIndex = 0;
 			_socket = socket;
 			var recArgs = new SocketAsyncEventArgs();
+			recArgs.UserToken = socket;
 
 			recArgs.SetBuffer(new byte[DefaultBufferSize], 0, DefaultBufferSize);
 			recArgs.Completed += OnReceive;
@@ -35,7 +38,10 @@ namespace TheInfiniteBlack.Library.Network {
 			try {
 				if (Log.Debug) Log.D(this, "OnReceive", args.SocketError + " (" + args.BytesTransferred + " bytes)");
 				var transferred = args.BytesTransferred;
-				if (transferred > 0 && _socket.Connected && args.SocketError == SocketError.Success) {
+				// A receive started on a socket that Connect has since replaced ends here, and
+				// leaves the new socket alone.
+				var current = args.UserToken == _socket;
+				if (transferred > 0 && current && _socket.Connected && args.SocketError == SocketError.Success) {
 					// Grows the buffer to twice its size plus the new bytes plus 1024, keeping
 					// only the unread bytes up to _writeIndex. For example, 10240 grows to 20480 +
 					// transferred + 1024.
@@ -76,7 +82,8 @@ namespace TheInfiniteBlack.Library.Network {
 					if (_socket.ReceiveAsync(args) == false)
 						OnReceive(null, args);
 				} else {
-					Disconnect("Connection Lost");
+					if (current)
+						Disconnect("Connection Lost");
 					args.Dispose();
 				}
 			} catch(ObjectDisposedException) {

@@ -84,7 +84,11 @@ namespace TheInfiniteBlack.Library.Network
                 IPEndPoint endpoint = new IPEndPoint(IPAddress.Parse(_hostname), _port);
 
                 tempSocket.RemoteEndPoint = endpoint;
-                _socket.ConnectAsync(tempSocket);
+                // The args are done with once the attempt ends, whether it succeeds, fails or is
+                // abandoned by closing the socket.
+                tempSocket.Completed += (sender, args) => args.Dispose();
+                if (!_socket.ConnectAsync(tempSocket))
+                    tempSocket.Dispose();
             }
             catch (Exception e)
             {

@@ -36,13 +36,16 @@ namespace Library.Tests
         [Fact]
         public void ItemsOverTheWireAreTheCachedInstancesAndSetTheShipsDamage()
         {
-            EquipmentItem[] items = Kinds(RARE, 80, bind: true).Concat(Kinds(UNCOMMON, 40, noDrop: true)).ToArray();
+            // Ten times the fourteen kinds: 140 items, more than a signed count byte holds.
+            EquipmentItem[] items = Enumerable.Repeat(Kinds(RARE, 80, bind: true).Concat(Kinds(UNCOMMON, 40, noDrop: true)), 10)
+                .SelectMany(kinds => kinds).ToArray();
             var weapon = (WeaponItem)items[0];
             var nova = SpecialCache.Get(SpecialClass.NOVA, Corvette, RARE, 100, false, false);
             using (var host = new TestHost())
             {
-                host.LogIn(Wire.StarPort(500, items));
+                host.LogIn(Wire.StarPort(500, items), Wire.Garrison(501, short.MinValue, items));
                 Assert.Equal(items, host.State.Local.StarPort.Inventory); // by reference
+                Assert.Equal(items, host.State.Local.Garrison.Inventory);
                 Assert.Equal(5000, host.State.MyShip.AttackSpeedMS);
                 Assert.Equal(5, host.State.MyShip.MinimumDamage); // unarmed: power 1 every 5 s
 

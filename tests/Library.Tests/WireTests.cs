@@ -52,6 +52,22 @@ namespace Library.Tests
                 Assert.Equal("Alpha", host.State.Players.Get(201).Name);
                 Assert.Equal("Gamma", host.State.Players.Get(203).Name);
                 Assert.True(host.State.Net.Connected);
+
+                // Connecting anew while a frame is half read: the old bytes and the old socket's
+                // receive must not reach the new connection.
+                host.Server.SendRaw(PlayerFrame(205, "Delta").Take(5).ToArray());
+                Thread.Sleep(50);
+                using (var next = new TestServer())
+                {
+                    var socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                    socket.Connect(IPAddress.Loopback, next.Port);
+                    host.State.Net.Connect(socket);
+                    next.SendRaw(PlayerFrame(206, "Epsilon"));
+                    host.Pump(() => host.State.Players.Get(206).Name == "Epsilon");
+                    Thread.Sleep(100);
+                    host.State.OnUpdate();
+                    Assert.True(host.State.Net.Connected);
+                }
             }
         }
 

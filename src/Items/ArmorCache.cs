@@ -98,7 +98,7 @@ namespace TheInfiniteBlack.Library.Items
                 // if the value leaves -128 to 127.
                 case EngineeringType.RANK_UP: return Get( item.Class, (sbyte) ( item.BaseEP + 1 ), item.Rarity, item.Durability, item.NoDrop, item.BindOnEquip );
                 case EngineeringType.RANK_DOWN: return Get( item.Class, (sbyte) ( item.BaseEP - 1 ), item.Rarity, item.Durability, item.NoDrop, item.BindOnEquip );
-                case EngineeringType.RARITY: return Get( item.Class, item.BaseEP, (ItemRarity) ( item.Rarity + 1 ), item.Durability, item.NoDrop, item.BindOnEquip );
+                case EngineeringType.RARITY: return Get( item.Class, item.BaseEP, item.Rarity + 1, item.Durability, item.NoDrop, item.BindOnEquip );
                 default: return null;
             }
         }

@@ -124,13 +124,13 @@ namespace TheInfiniteBlack.Library.Items
                         // The reduction shrinks as rarity rises and is clamped at zero once rarity
                         // reaches twice the base EP. Example: base EP 5 at rarity 3 gives (10 - 3)
                         // * 0.01 = 0.07.
-                        var f1 = _baseEp * 2 - (int) Rarity;
-                        return f1 > 0 ? f1 * 0.01f : 0;
+                        var fullRatePoints = _baseEp * 2 - (int) Rarity;
+                        return fullRatePoints > 0 ? fullRatePoints * 0.01f : 0;
                     case ArmorClass.AJAX_GAMBIT:
                     case ArmorClass.AEGIS_GAMBIT:
                         // Same formula as the case above but at half the rate, so 0.005 per point.
-                        var f2 = _baseEp * 2 - (int) Rarity;
-                        return f2 > 0 ? f2 * 0.005f : 0;
+                        var halfRatePoints = _baseEp * 2 - (int) Rarity;
+                        return halfRatePoints > 0 ? halfRatePoints * 0.005f : 0;
                     case ArmorClass.TITANIUM_HULL:
                     case ArmorClass.COMPOSITE_HULL:
                     case ArmorClass.CARBIDE_HULL:
@@ -351,7 +351,7 @@ namespace TheInfiniteBlack.Library.Items
         {
             // Items at rarity 1 or below accept no engineering at all, including repair and
             // deconstruct.
-            if ((int) Rarity <= 1) return false;
+            if (Rarity <= ItemRarity.COMMON) return false;
             switch (type)
             {
                 case EngineeringType.REPAIR:
@@ -371,7 +371,7 @@ namespace TheInfiniteBlack.Library.Items
                     // Armor never changes class through engineering.
                     return false;
                 case EngineeringType.RARITY:
-                    return (int) Rarity < 7;
+                    return Rarity < ItemRarity.ULTIMATE;
                 case EngineeringType.UNBIND:
                     // Unbinding is only offered for no-drop items.
                     return NoDrop;

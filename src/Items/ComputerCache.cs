@@ -37,18 +37,18 @@ namespace TheInfiniteBlack.Library.Items
             // different instances.
             lock (_cache)
             {
-                Dictionary<ShipClass, Dictionary<ItemRarity, Dictionary<sbyte, ComputerItem[]>>> ShipClasss;
-                if (!_cache.TryGetValue( type, out ShipClasss ))
+                Dictionary<ShipClass, Dictionary<ItemRarity, Dictionary<sbyte, ComputerItem[]>>> ships;
+                if (!_cache.TryGetValue( type, out ships ))
                 {
-                    ShipClasss = new Dictionary<ShipClass, Dictionary<ItemRarity, Dictionary<sbyte, ComputerItem[]>>>();
-                    _cache[type] = ShipClasss;
+                    ships = new Dictionary<ShipClass, Dictionary<ItemRarity, Dictionary<sbyte, ComputerItem[]>>>();
+                    _cache[type] = ships;
                 }
 
                 Dictionary<ItemRarity, Dictionary<sbyte, ComputerItem[]>> rarities;
-                if (!ShipClasss.TryGetValue( ship, out rarities ))
+                if (!ships.TryGetValue( ship, out rarities ))
                 {
                     rarities = new Dictionary<ItemRarity, Dictionary<sbyte, ComputerItem[]>>();
-                    ShipClasss[ship] = rarities;
+                    ships[ship] = rarities;
                 }
 
                 Dictionary<sbyte, ComputerItem[]> durabilities;
@@ -58,22 +58,22 @@ namespace TheInfiniteBlack.Library.Items
                     rarities[rarity] = durabilities;
                 }
 
-                ComputerItem[] bindingBindings;
-                if (!durabilities.TryGetValue( durability, out bindingBindings ))
+                ComputerItem[] bindingTypes;
+                if (!durabilities.TryGetValue( durability, out bindingTypes ))
                 {
                     // Four slots, one for each noDrop and bindOnEquip pair.
-                    bindingBindings = new ComputerItem[4];
-                    durabilities[durability] = bindingBindings;
+                    bindingTypes = new ComputerItem[4];
+                    durabilities[durability] = bindingTypes;
                 }
 
                 // For example noDrop=true with bindOnEquip=false uses slot 1.
                 var bindingType = noDrop ? ( bindOnEquip ? 0 : 1 ) : ( bindOnEquip ? 2 : 3 );
-                var item = bindingBindings[bindingType];
+                var item = bindingTypes[bindingType];
 
                 if (item == null)
                 {
                     item = new ComputerItem( type, ship, rarity, durability, noDrop, bindOnEquip );
-                    bindingBindings[bindingType] = item;
+                    bindingTypes[bindingType] = item;
                 }
 
                 return item;
@@ -97,7 +97,7 @@ namespace TheInfiniteBlack.Library.Items
                 // other values.
                 case EngineeringType.CLASS_UP: return Get( item.Class, item.RequiredShip + 1, item.Rarity, item.Durability, item.NoDrop, item.BindOnEquip );
                 case EngineeringType.CLASS_DOWN: return Get( item.Class, item.RequiredShip - 1, item.Rarity, item.Durability, item.NoDrop, item.BindOnEquip );
-                case EngineeringType.RARITY: return Get( item.Class, item.RequiredShip, (ItemRarity) ( item.Rarity + 1 ), item.Durability, item.NoDrop, item.BindOnEquip );
+                case EngineeringType.RARITY: return Get( item.Class, item.RequiredShip, item.Rarity + 1, item.Durability, item.NoDrop, item.BindOnEquip );
                 default: return null;
             }
         }

@@ -78,7 +78,7 @@ namespace TheInfiniteBlack.Library.Items
                 // Repair adds 10 capped at 100, so 85 becomes 95.
                 case EngineeringType.REPAIR: return Get( item.Class, item.Rarity, (sbyte) ( ( item.Durability + 10 ) >= 100 ? 100 : item.Durability + 10 ), item.NoDrop, item.BindOnEquip );
                 // Rarity moves one enum step up while the other values stay.
-                case EngineeringType.RARITY: return Get( item.Class, (ItemRarity) ( item.Rarity + 1 ), item.Durability, item.NoDrop, item.BindOnEquip );
+                case EngineeringType.RARITY: return Get( item.Class, item.Rarity + 1, item.Durability, item.NoDrop, item.BindOnEquip );
                 default: return null;
             }
         }

@@ -41,9 +41,7 @@ namespace TheInfiniteBlack.Library.Items
         {
             get
             {
-                var rarity = Rarity;
-
-                if(rarity == ItemRarity.COMMON)
+                if(Rarity == ItemRarity.COMMON)
 					return 2700;
 
 				var numRarity = (int)Rarity;
@@ -109,7 +107,7 @@ namespace TheInfiniteBlack.Library.Items
                     case EngineClass.STEALTH:
                         // Evasion equals the rarity number, so a rarity 4 gravity, skip or stealth
                         // engine gives +4 Evasion.
-                        return (float)((int)Rarity);
+                        return (int)Rarity;
                 }
 
                 return 0.0f;
@@ -154,10 +152,10 @@ namespace TheInfiniteBlack.Library.Items
             get { return _class; }
         }
 
-        internal protected EngineItem(EngineClass engineItemClass, ItemRarity rarity, sbyte durability, bool noDrop, bool bindOnEquip)
+        internal protected EngineItem(EngineClass engineClass, ItemRarity rarity, sbyte durability, bool noDrop, bool bindOnEquip)
             : base(rarity, durability, noDrop, bindOnEquip)
         {
-            _class = engineItemClass;
+            _class = engineClass;
         }
 
         public override void Write(IByteBuffer output)
@@ -182,7 +180,7 @@ namespace TheInfiniteBlack.Library.Items
         {
 			// Engines of rarity 1 or lower cannot take any engineering action, repair and
 			// deconstruct included.
-			if((int)Rarity <= 1)
+			if(Rarity <= ItemRarity.COMMON)
 				return false;
 
 			switch(type)
@@ -195,7 +193,7 @@ namespace TheInfiniteBlack.Library.Items
 					return true;
 				case EngineeringType.RARITY:
 					// A rarity upgrade is refused once the rarity number reaches 7.
-					return (int)Rarity < 7;
+					return Rarity < ItemRarity.ULTIMATE;
 				case EngineeringType.UNBIND:
 					return NoDrop;
 				default:

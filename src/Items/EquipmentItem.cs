@@ -47,7 +47,7 @@ namespace TheInfiniteBlack.Library.Items
 					case ItemType.STORAGE:
 						// Weapons, armor and storage count as notable only from rarity 2 upward.
 						// Every other type always counts.
-						return (int)_rarity >= 2;
+						return _rarity >= ItemRarity.UNCOMMON;
 					default:
 						return true;
 				}
@@ -64,7 +64,7 @@ namespace TheInfiniteBlack.Library.Items
 		public bool CanAuction
 		{
 			// Auctioning needs rarity above 1, durability above 15 and the no-drop flag cleared.
-			get { return (int)_rarity > 1 && _durability > 15 && !_noDrop; }
+			get { return _rarity > ItemRarity.COMMON && _durability > 15 && !_noDrop; }
 		}
 
 		public int AuctionPostCost
@@ -205,7 +205,7 @@ namespace TheInfiniteBlack.Library.Items
 
 		public virtual bool CanBeRepaired
 		{
-			get { return _durability > 1 && _durability < 100 && (int)_rarity > 1; }
+			get { return _durability > 1 && _durability < 100 && _rarity > ItemRarity.COMMON; }
 		}
 
 		public string SubTitle
@@ -707,7 +707,7 @@ namespace TheInfiniteBlack.Library.Items
 
 			// Only items of rarity above 1 that are below full durability and still cannot be
 			// repaired get the NO REPAIR warning. In practice that means durability 1 or lower.
-			if(!CanBeRepaired && _durability < 100 && (int)_rarity > 1)
+			if(!CanBeRepaired && _durability < 100 && _rarity > ItemRarity.COMMON)
 			{
 				if(cons.Length > 0)
 					cons.AppendLine();
@@ -749,7 +749,7 @@ namespace TheInfiniteBlack.Library.Items
 		/// With markup on, the rarity markup tag replaces the plain rarity name and "[-]" closes it
 		/// after the bracketed name. The durability suffix looks like " 75%".
 		/// </summary>
-		public void AppendLongName(StringBuilder sb, bool markup, bool durability)
+		public void AppendLongName(StringBuilder sb, bool markup, bool showDurability)
 		{
 			if(!markup)
 			{
@@ -766,7 +766,7 @@ namespace TheInfiniteBlack.Library.Items
 			if(markup)
 				sb.Append("[-]");
 
-			if(!durability)
+			if(!showDurability)
 				return;
 
 			sb.Append(" ");
@@ -840,27 +840,27 @@ namespace TheInfiniteBlack.Library.Items
 					}
 				case EngineeringType.RARITY:
 				{
-					int raritySquared = (int) _rarity;
-					// Despite its name, this variable holds the fourth power of the rarity, so
+					int rarityToFourth = (int) _rarity;
+					// This holds the fourth power of the rarity, so
 					// rarity 3 gives 81 and an engine would cost 81*10/2 = 405.
-					raritySquared = raritySquared*raritySquared*raritySquared*raritySquared;
+					rarityToFourth = rarityToFourth*rarityToFourth*rarityToFourth*rarityToFourth;
 
 					switch(Type)
 					{
 						case ItemType.WEAPON:
-							return raritySquared*6/2;
+							return rarityToFourth*6/2;
 						case ItemType.ARMOR:
-							return raritySquared*5/2;
+							return rarityToFourth*5/2;
 						case ItemType.STORAGE:
-							return raritySquared*4/2;
+							return rarityToFourth*4/2;
 						case ItemType.COMPUTER:
-							return raritySquared*6/2;
+							return rarityToFourth*6/2;
 						case ItemType.HARVESTER:
-							return raritySquared*8/2;
+							return rarityToFourth*8/2;
 						case ItemType.ENGINE:
-							return raritySquared*10/2;
+							return rarityToFourth*10/2;
 						case ItemType.SPECIAL:
-							return raritySquared*10/2;
+							return rarityToFourth*10/2;
 						default:
 							return int.MaxValue;
 					}

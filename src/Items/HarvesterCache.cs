@@ -79,7 +79,7 @@ namespace TheInfiniteBlack.Library.Items
                 // Durability rises by 10 with a ceiling of 100, so 96 becomes 100.
                 case EngineeringType.REPAIR: return Get( item.Class, item.Rarity, (sbyte) ( ( item.Durability + 10 ) >= 100 ? 100 : item.Durability + 10 ), item.NoDrop, item.BindOnEquip );
                 // Rarity moves one enum step up and the other values are kept.
-                case EngineeringType.RARITY: return Get( item.Class, (ItemRarity) ( item.Rarity + 1 ), item.Durability, item.NoDrop, item.BindOnEquip );
+                case EngineeringType.RARITY: return Get( item.Class, item.Rarity + 1, item.Durability, item.NoDrop, item.BindOnEquip );
                 default: return null;
             }
         }

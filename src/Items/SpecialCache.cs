@@ -37,18 +37,18 @@ namespace TheInfiniteBlack.Library.Items
             // concurrent calls.
             lock (_cache)
             {
-                Dictionary<ShipClass, Dictionary<ItemRarity, Dictionary<sbyte, SpecialItem[]>>> ShipClasss;
-                if (!_cache.TryGetValue( type, out ShipClasss ))
+                Dictionary<ShipClass, Dictionary<ItemRarity, Dictionary<sbyte, SpecialItem[]>>> ships;
+                if (!_cache.TryGetValue( type, out ships ))
                 {
-                    ShipClasss = new Dictionary<ShipClass, Dictionary<ItemRarity, Dictionary<sbyte, SpecialItem[]>>>();
-                    _cache[type] = ShipClasss;
+                    ships = new Dictionary<ShipClass, Dictionary<ItemRarity, Dictionary<sbyte, SpecialItem[]>>>();
+                    _cache[type] = ships;
                 }
 
                 Dictionary<ItemRarity, Dictionary<sbyte, SpecialItem[]>> rarities;
-                if (!ShipClasss.TryGetValue( ship, out rarities ))
+                if (!ships.TryGetValue( ship, out rarities ))
                 {
                     rarities = new Dictionary<ItemRarity, Dictionary<sbyte, SpecialItem[]>>();
-                    ShipClasss[ship] = rarities;
+                    ships[ship] = rarities;
                 }
 
                 Dictionary<sbyte, SpecialItem[]> durabilities;
@@ -58,21 +58,21 @@ namespace TheInfiniteBlack.Library.Items
                     rarities[rarity] = durabilities;
                 }
 
-                SpecialItem[] bindingBindings;
-                if (!durabilities.TryGetValue( durability, out bindingBindings ))
+                SpecialItem[] bindingTypes;
+                if (!durabilities.TryGetValue( durability, out bindingTypes ))
                 {
-                    bindingBindings = new SpecialItem[4];
-                    durabilities[durability] = bindingBindings;
+                    bindingTypes = new SpecialItem[4];
+                    durabilities[durability] = bindingTypes;
                 }
 
                 // For example noDrop=true with bindOnEquip=true uses slot 0.
                 var bindingType = noDrop ? ( bindOnEquip ? 0 : 1 ) : ( bindOnEquip ? 2 : 3 );
-                var item = bindingBindings[bindingType];
+                var item = bindingTypes[bindingType];
 
                 if (item == null)
                 {
                     item = new SpecialItem( type, ship, rarity, durability, noDrop, bindOnEquip );
-                    bindingBindings[bindingType] = item;
+                    bindingTypes[bindingType] = item;
                 }
 
                 return item;
@@ -96,7 +96,7 @@ namespace TheInfiniteBlack.Library.Items
                 // and binding.
                 case EngineeringType.CLASS_UP: return Get( item.Class, item.RequiredShip + 1, item.Rarity, item.Durability, item.NoDrop, item.BindOnEquip );
                 case EngineeringType.CLASS_DOWN: return Get( item.Class, item.RequiredShip - 1, item.Rarity, item.Durability, item.NoDrop, item.BindOnEquip );
-                case EngineeringType.RARITY: return Get( item.Class, item.RequiredShip, (ItemRarity) ( item.Rarity + 1 ), item.Durability, item.NoDrop, item.BindOnEquip );
+                case EngineeringType.RARITY: return Get( item.Class, item.RequiredShip, item.Rarity + 1, item.Durability, item.NoDrop, item.BindOnEquip );
                 default: return null;
             }
         }

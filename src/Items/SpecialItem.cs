@@ -239,15 +239,15 @@ namespace TheInfiniteBlack.Library.Items
             {
                 // Advanced construct gets a larger per-rarity hull bonus than advanced shields,
                 // e.g. rarity value 2 gives 286 against 100.
-                const int shieldBase = 50;
-                const int advShieldBase = shieldBase + 93;
+                const int shieldsHullPerRarity = 50;
+                const int constructHullPerRarity = shieldsHullPerRarity + 93;
 
                 switch (_class)
                 {
                     case SpecialClass.ADVANCED_CONSTRUCT:
-                        return advShieldBase * ((int)Rarity);
+                        return constructHullPerRarity * ((int)Rarity);
                     case SpecialClass.ADVANCED_SHIELDS:
-                        return shieldBase * ((int)Rarity);
+                        return shieldsHullPerRarity * ((int)Rarity);
                     default:
                         return 0;
                 }

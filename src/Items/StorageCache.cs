@@ -53,21 +53,21 @@ namespace TheInfiniteBlack.Library.Items
                     rarities[rarity] = durabilities;
                 }
 
-                StorageItem[] bindingBindings;
-                if (!durabilities.TryGetValue( durability, out bindingBindings ))
+                StorageItem[] bindingTypes;
+                if (!durabilities.TryGetValue( durability, out bindingTypes ))
                 {
-                    bindingBindings = new StorageItem[4];
-                    durabilities[durability] = bindingBindings;
+                    bindingTypes = new StorageItem[4];
+                    durabilities[durability] = bindingTypes;
                 }
 
                 // For example noDrop=false with bindOnEquip=true gives slot 2.
                 var bindingType = noDrop ? ( bindOnEquip ? 0 : 1 ) : ( bindOnEquip ? 2 : 3 );
-                var item = bindingBindings[bindingType];
+                var item = bindingTypes[bindingType];
 
                 if (item == null)
                 {
                     item = new StorageItem( type, ep, rarity, durability, noDrop, bindOnEquip );
-                    bindingBindings[bindingType] = item;
+                    bindingTypes[bindingType] = item;
                 }
 
                 return item;
@@ -89,7 +89,7 @@ namespace TheInfiniteBlack.Library.Items
                 // EP moves by one and the sbyte cast wraps outside -128 to 127.
                 case EngineeringType.RANK_UP: return Get( item.Class, (sbyte) ( item.BaseEP + 1 ), item.Rarity, item.Durability, item.NoDrop, item.BindOnEquip );
                 case EngineeringType.RANK_DOWN: return Get( item.Class, (sbyte) ( item.BaseEP - 1 ), item.Rarity, item.Durability, item.NoDrop, item.BindOnEquip );
-                case EngineeringType.RARITY: return Get( item.Class, item.BaseEP, (ItemRarity) ( item.Rarity + 1 ), item.Durability, item.NoDrop, item.BindOnEquip );
+                case EngineeringType.RARITY: return Get( item.Class, item.BaseEP, item.Rarity + 1, item.Durability, item.NoDrop, item.BindOnEquip );
                 default: return null;
             }
         }

@@ -82,7 +82,7 @@ namespace TheInfiniteBlack.Library.Items
         public override bool CanUpgrade(EngineeringType type)
         {
             // Items at rarity 1 or below accept no engineering at all.
-            if ((int)Rarity <= 1)
+            if (Rarity <= ItemRarity.COMMON)
                 return false;
             switch (type)
             {
@@ -96,7 +96,7 @@ namespace TheInfiniteBlack.Library.Items
                     // Checks the rarity-adjusted cost, as armor does.
                     return EPCost > 1;
                 case EngineeringType.RARITY:
-                    return (int)Rarity < 7;
+                    return Rarity < ItemRarity.ULTIMATE;
                 case EngineeringType.UNBIND:
                     return NoDrop;
                 default:

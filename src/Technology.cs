@@ -114,26 +114,26 @@ namespace TheInfiniteBlack.Library {
 		/// </summary>
 		public int PointsUsed {
 			get {
-				var r = 0;
-				if (AdvancedDefense) r++;
-				if (Scanners) r++;
-				if (DefenseTactics) r++;
-				if (Marauder) r++;
-				if (Defender) r++;
-				if (Scavenger) r++;
-				if (Analysis) r++;
-				if (Critical) r++;
-				if (Splash) r++;
-				if (Evasion) r++;
-				if (ToHit) r++;
-				if (AdvancedWeapons) r++;
-				if (AdvancedHulls) r++;
-				if (AdvancedStorage) r++;
-				if (AdvancedEngines) r++;
-				if (AdvancedDrones) r++;
-				if (Nanorobotics) r++;
+				var points = 0;
+				if (AdvancedDefense) points++;
+				if (Scanners) points++;
+				if (DefenseTactics) points++;
+				if (Marauder) points++;
+				if (Defender) points++;
+				if (Scavenger) points++;
+				if (Analysis) points++;
+				if (Critical) points++;
+				if (Splash) points++;
+				if (Evasion) points++;
+				if (ToHit) points++;
+				if (AdvancedWeapons) points++;
+				if (AdvancedHulls) points++;
+				if (AdvancedStorage) points++;
+				if (AdvancedEngines) points++;
+				if (AdvancedDrones) points++;
+				if (Nanorobotics) points++;
 
-				return r;
+				return points;
 			}
 		}
 

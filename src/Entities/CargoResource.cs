@@ -42,8 +42,7 @@ namespace TheInfiniteBlack.Library.Entities {
 			if (_count <= 0 || _resource == ResourceType.NULL)
 				return false;
 
-			var cap = ship.ResourceCapacity;
-			return ship.GetResourceCount(_resource) < cap;
+			return ship.GetResourceCount(_resource) < ship.ResourceCapacity;
 		}
 	}
 }

@@ -69,14 +69,14 @@ namespace TheInfiniteBlack.Library.Entities {
 			if (ac == null)
 				return RelationType.NEUTRAL;
 
-			if (ac._id == 0)
+			if (ac._id == GameSettings.EarthEntityID)
 				return RelationType.FRIEND;
 
 			var bc = b as PlayerCombatEntity;
 			if (bc == null)
 				return RelationType.NEUTRAL;
 
-			if (bc._id == 0)
+			if (bc._id == GameSettings.EarthEntityID)
 				return RelationType.FRIEND;
 
 			if (ac.Player != null && ac.Player == bc.Player)

@@ -224,8 +224,8 @@ namespace TheInfiniteBlack.Library.Entities
                     totalResourceCapacity += _special.ResourceCapacity;
                 if (totalResourceCapacity > 0)
                 {
-                    if (totalResourceCapacity > 127)
-                        totalResourceCapacity = 127;
+                    if (totalResourceCapacity > sbyte.MaxValue)
+                        totalResourceCapacity = sbyte.MaxValue;
                     return totalResourceCapacity;
                 }
                 return 0;
@@ -239,28 +239,28 @@ namespace TheInfiniteBlack.Library.Entities
         {
             get
             {
-                float splashRoll = 0.05f * Level; // each level 0.05 per cent
+                float splashChance = 0.05f * Level; // each level 0.05 per cent
                 if (Tech != null && Tech.Splash)
-                    splashRoll += 5f;
+                    splashChance += 5f;
                 // Extra splash bonus with the WyrdInvader
                 if (_class == ShipClass.WyrdInvader)
-                    splashRoll += 5f;
+                    splashChance += 5f;
 
                 if (_weapon != null)
-                    splashRoll += _weapon.SplashChance;
+                    splashChance += _weapon.SplashChance;
                 if (_armor != null)
-                    splashRoll += _armor.SplashChance;
+                    splashChance += _armor.SplashChance;
                 if (_storage != null)
-                    splashRoll += _storage.SplashChance;
+                    splashChance += _storage.SplashChance;
                 if (_harvester != null)
-                    splashRoll += _harvester.SplashChance;
+                    splashChance += _harvester.SplashChance;
                 if (_engine != null)
-                    splashRoll += _engine.SplashChance;
+                    splashChance += _engine.SplashChance;
                 if (_computer != null)
-                    splashRoll += _computer.SplashChance;
+                    splashChance += _computer.SplashChance;
                 if (_special != null)
-                    splashRoll += _special.SplashChance;
-                return splashRoll;
+                    splashChance += _special.SplashChance;
+                return splashChance;
             }
         }
 
@@ -401,18 +401,18 @@ namespace TheInfiniteBlack.Library.Entities
                 // sum the modifiers
                 float mod = OutgoingDamageMod;
                 // base power
-                int BasePower;
+                int basePower;
                 if (_weapon != null)
-                    BasePower = Tech != null && Tech.AdvancedWeapons
+                    basePower = Tech != null && Tech.AdvancedWeapons
                                     ? _weapon.BaseEP + 1
                                     : _weapon.BaseEP;
                 else
-                    BasePower = 1;
+                    basePower = 1;
                 // minimal damage
-                float basedamage = CombatHelper.getPlayerMinDamage(BasePower, AttackSpeedMS);
+                float baseDamage = CombatHelper.getPlayerMinDamage(basePower, AttackSpeedMS);
                 // Uses the summed outgoing mod as a fraction, so a mod of 0 leaves the base damage
                 // unchanged.
-                return (int)Math.Round(basedamage + basedamage * mod + Level / 5);
+                return (int)Math.Round(baseDamage + baseDamage * mod + Level / 5);
             }
         }
 
@@ -458,25 +458,25 @@ namespace TheInfiniteBlack.Library.Entities
         {
             get
             {
-                float critchance = 0.05f * Level;
+                float criticalChance = 0.05f * Level;
                 // Extra critical bonus from Technology
                 if (Tech != null && Tech.Critical)
-                    critchance += 5f;
+                    criticalChance += 5f;
                 if (_weapon != null)
-                    critchance += _weapon.CriticalChance;
+                    criticalChance += _weapon.CriticalChance;
                 if (_armor != null)
-                    critchance += _armor.CriticalChance;
+                    criticalChance += _armor.CriticalChance;
                 if (_storage != null)
-                    critchance += _storage.CriticalChance;
+                    criticalChance += _storage.CriticalChance;
                 if (_harvester != null)
-                    critchance += _harvester.CriticalChance;
+                    criticalChance += _harvester.CriticalChance;
                 if (_engine != null)
-                    critchance += _engine.CriticalChance;
+                    criticalChance += _engine.CriticalChance;
                 if (_computer != null)
-                    critchance += _computer.CriticalChance;
+                    criticalChance += _computer.CriticalChance;
                 if (_special != null)
-                    critchance += _special.CriticalChance;
-                return critchance;
+                    criticalChance += _special.CriticalChance;
+                return criticalChance;
             }
         }
 
@@ -487,29 +487,29 @@ namespace TheInfiniteBlack.Library.Entities
         {
             get
             {
-                float evasionchance = 0.1f * Level;
+                float evasionChance = 0.1f * Level;
                 // Apply the ship class evasion bonus
-                evasionchance += _class.EvasionBonus();
+                evasionChance += _class.EvasionBonus();
 
                 // Apply Technology bonus
                 if (Tech != null && Tech.Evasion)
-                    evasionchance += 5f;
+                    evasionChance += 5f;
 
                 if (_weapon != null)
-                    evasionchance += _weapon.EvasionChance;
+                    evasionChance += _weapon.EvasionChance;
                 if (_armor != null)
-                    evasionchance += _armor.EvasionChance;
+                    evasionChance += _armor.EvasionChance;
                 if (_storage != null)
-                    evasionchance += _storage.EvasionChance;
+                    evasionChance += _storage.EvasionChance;
                 if (_harvester != null)
-                    evasionchance += _harvester.EvasionChance;
+                    evasionChance += _harvester.EvasionChance;
                 if (_engine != null)
-                    evasionchance += _engine.EvasionChance;
+                    evasionChance += _engine.EvasionChance;
                 if (_computer != null)
-                    evasionchance += _computer.EvasionChance;
+                    evasionChance += _computer.EvasionChance;
                 if (_special != null)
-                    evasionchance += _special.EvasionChance;
-                return evasionchance;
+                    evasionChance += _special.EvasionChance;
+                return evasionChance;
             }
         }
 
@@ -518,26 +518,26 @@ namespace TheInfiniteBlack.Library.Entities
             get
             {
                 // sum our chances
-                float tohitchance = 0.1f * Level;
+                float hitChance = 0.1f * Level;
                 // Apply Technology Bonus for Battle!
                 if (Tech != null && Tech.ToHit)
-                    tohitchance += 8.0f;
+                    hitChance += 8.0f;
 
                 if (_weapon != null)
-                    tohitchance += _weapon.HitChance;
+                    hitChance += _weapon.HitChance;
                 if (_armor != null)
-                    tohitchance += _armor.HitChance;
+                    hitChance += _armor.HitChance;
                 if (_storage != null)
-                    tohitchance += _storage.HitChance;
+                    hitChance += _storage.HitChance;
                 if (_harvester != null)
-                    tohitchance += _harvester.HitChance;
+                    hitChance += _harvester.HitChance;
                 if (_engine != null)
-                    tohitchance += _engine.HitChance;
+                    hitChance += _engine.HitChance;
                 if (_computer != null)
-                    tohitchance += _computer.HitChance;
+                    hitChance += _computer.HitChance;
                 if (_special != null)
-                    tohitchance += _special.HitChance;
-                return tohitchance;
+                    hitChance += _special.HitChance;
+                return hitChance;
             }
         }
 
@@ -549,22 +549,22 @@ namespace TheInfiniteBlack.Library.Entities
         {
             get
             {
-                int stunduration = (_class == ShipClass.WyrdReaper) ? 1000 : 0;
+                int stunDuration = (_class == ShipClass.WyrdReaper) ? 1000 : 0;
                 if (_weapon != null)
-                    stunduration += _weapon.StunDurationMSAdjust;
+                    stunDuration += _weapon.StunDurationMSAdjust;
                 if (_armor != null)
-                    stunduration += _armor.StunDurationMSAdjust;
+                    stunDuration += _armor.StunDurationMSAdjust;
                 if (_storage != null)
-                    stunduration += _storage.StunDurationMSAdjust;
+                    stunDuration += _storage.StunDurationMSAdjust;
                 if (_harvester != null)
-                    stunduration += _harvester.StunDurationMSAdjust;
+                    stunDuration += _harvester.StunDurationMSAdjust;
                 if (_engine != null)
-                    stunduration += _engine.StunDurationMSAdjust;
+                    stunDuration += _engine.StunDurationMSAdjust;
                 if (_computer != null)
-                    stunduration += _computer.StunDurationMSAdjust;
+                    stunDuration += _computer.StunDurationMSAdjust;
                 if (_special != null)
-                    stunduration += _special.StunDurationMSAdjust;
-                return stunduration;
+                    stunDuration += _special.StunDurationMSAdjust;
+                return stunDuration;
             }
         }
 
@@ -595,22 +595,22 @@ namespace TheInfiniteBlack.Library.Entities
         {
             get
             {
-                float grappleStunChance = (_class == ShipClass.WyrdReaper) ? 8f : 0f;
+                float stunChance = (_class == ShipClass.WyrdReaper) ? 8f : 0f;
                 if (_weapon != null)
-                    grappleStunChance += _weapon.StunChance;
+                    stunChance += _weapon.StunChance;
                 if (_armor != null)
-                    grappleStunChance += _armor.StunChance;
+                    stunChance += _armor.StunChance;
                 if (_storage != null)
-                    grappleStunChance += _storage.StunChance;
+                    stunChance += _storage.StunChance;
                 if (_harvester != null)
-                    grappleStunChance += _harvester.StunChance;
+                    stunChance += _harvester.StunChance;
                 if (_engine != null)
-                    grappleStunChance += _engine.StunChance;
+                    stunChance += _engine.StunChance;
                 if (_computer != null)
-                    grappleStunChance += _computer.StunChance;
+                    stunChance += _computer.StunChance;
                 if (_special != null)
-                    grappleStunChance += _special.StunChance;
-                return grappleStunChance;
+                    stunChance += _special.StunChance;
+                return stunChance;
             }
         }
 

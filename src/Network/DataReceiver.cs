@@ -49,10 +49,10 @@ namespace TheInfiniteBlack.Library.Network {
 						var newSize = (_recBuffer.Length * 2) + transferred + 1024;
 						if (Log.Debug) Log.D(this, "OnReceive", "Resizing read buffer from " + _recBuffer.Length + " to " + newSize);
 						var newBuffer = new byte[newSize];
-						System.Buffer.BlockCopy(_recBuffer, 0, newBuffer, 0, _writeIndex);
+						Buffer.BlockCopy(_recBuffer, 0, newBuffer, 0, _writeIndex);
 						_recBuffer = newBuffer;
 					}
-					System.Buffer.BlockCopy(args.Buffer, 0, _recBuffer, _writeIndex, transferred);
+					Buffer.BlockCopy(args.Buffer, 0, _recBuffer, _writeIndex, transferred);
 					_writeIndex += transferred;
 					var remaining = _writeIndex - _readIndex;
 					// Three bytes means a length header plus at least one payload byte. A frame
@@ -65,7 +65,7 @@ namespace TheInfiniteBlack.Library.Network {
 						if (size + 2 > remaining)
 							break;
 						var packet = new sbyte[size];
-						System.Buffer.BlockCopy(_recBuffer, _readIndex + 2, packet, 0, packet.Length);
+						Buffer.BlockCopy(_recBuffer, _readIndex + 2, packet, 0, packet.Length);
 						OnData(packet);
 						_readIndex += size + 2;
 						remaining = _writeIndex - _readIndex;
@@ -73,7 +73,7 @@ namespace TheInfiniteBlack.Library.Network {
 					if (remaining <= 0) {
 						_readIndex = _writeIndex = 0;
 					} else if ( _readIndex > 0 ) {
-						System.Buffer.BlockCopy(_recBuffer, _readIndex, _recBuffer, 0, remaining);
+						Buffer.BlockCopy(_recBuffer, _readIndex, _recBuffer, 0, remaining);
 						_writeIndex -= _readIndex;
 						_readIndex = 0;
 					}

@@ -29,12 +29,12 @@ namespace TheInfiniteBlack.Library.Network {
 			try {
 				// Holding _sendArgs means no send is in progress. Taking it under the lock makes
 				// this caller the only one that starts a send.
-				lock(_send) {
+				lock(_queue) {
 					args = _sendArgs;
 					if (args != null)
 						_sendArgs = null;
 					else {
-						_send.Enqueue(data);
+						_queue.Enqueue(data);
 					}
 				}
 				if (args != null) {
@@ -60,8 +60,8 @@ namespace TheInfiniteBlack.Library.Network {
 					// With nothing queued, the args are put back in _sendArgs so the next Send can
 					// start directly. That happens under the same lock as the dequeue: a Send that
 					// came in between would otherwise queue its data behind no running send.
-					lock(_send) {
-						data = _send.Count > 0 ? _send.Dequeue() : null;
+					lock(_queue) {
+						data = _queue.Count > 0 ? _queue.Dequeue() : null;
 						if (data == null)
 							_sendArgs = args;
 					}
@@ -84,7 +84,7 @@ namespace TheInfiniteBlack.Library.Network {
 		}
 
 		private readonly Socket _socket;
-		private readonly Queue<INetworkData> _send = new Queue<INetworkData>();
+		private readonly Queue<INetworkData> _queue = new Queue<INetworkData>();
 		private SocketAsyncEventArgs _sendArgs;
 	}
 }

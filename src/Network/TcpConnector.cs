@@ -73,7 +73,7 @@ namespace TheInfiniteBlack.Library.Network
             {
                 _lastStartTimeMS = Environment.TickCount;
 
-                SocketAsyncEventArgs tempSocket = new SocketAsyncEventArgs();
+                SocketAsyncEventArgs connectArgs = new SocketAsyncEventArgs();
                 _socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp)
                     {
                         NoDelay = true
@@ -83,12 +83,12 @@ namespace TheInfiniteBlack.Library.Network
                 // handled by the catch below.
                 IPEndPoint endpoint = new IPEndPoint(IPAddress.Parse(_hostname), _port);
 
-                tempSocket.RemoteEndPoint = endpoint;
+                connectArgs.RemoteEndPoint = endpoint;
                 // The args are done with once the attempt ends, whether it succeeds, fails or is
                 // abandoned by closing the socket.
-                tempSocket.Completed += (sender, args) => args.Dispose();
-                if (!_socket.ConnectAsync(tempSocket))
-                    tempSocket.Dispose();
+                connectArgs.Completed += (sender, args) => args.Dispose();
+                if (!_socket.ConnectAsync(connectArgs))
+                    connectArgs.Dispose();
             }
             catch (Exception e)
             {

@@ -7,12 +7,12 @@ namespace TheInfiniteBlack.Library.Network.Commands {
 			// The IV length is a single signed byte, followed by that many IV bytes and then the
 			// version byte.
 			var ivLen = input.Get();
-			var ivTmp = new sbyte[ivLen];
-			input.Get(ivTmp);
+			var signedIv = new sbyte[ivLen];
+			input.Get(signedIv);
 			_version = input.Get();
 		
 			_iv = new byte[ivLen];
-			Buffer.BlockCopy(ivTmp, 0, _iv, 0, ivLen);
+			Buffer.BlockCopy(signedIv, 0, _iv, 0, ivLen);
 		}
 		public override void Execute(GameState state) {
 			Log.I(this, "Execute", "GOT HANDSHAKE: IV=" + _iv.Length + " BYTES -- VERSION " + _version);

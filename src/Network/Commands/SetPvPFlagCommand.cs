@@ -12,12 +12,12 @@ namespace TheInfiniteBlack.Library.Network.Commands {
 			Ship target = state.Entities.Get<Ship>(_shipId);
 			// Keeps the previous flag so the event fires only when the local ship's flag actually
 			// changes.
-			var cancel = target.PvPFlag;
+			var oldFlag = target.PvPFlag;
 			target.PvPFlag = _flag;
 		
 			// This condition is true exactly when the old and new flags differ.
-			if (target == state.MyShip && ((cancel == true && _flag == false) ||
-				                           (cancel == false && _flag == true))) {
+			if (target == state.MyShip && ((oldFlag == true && _flag == false) ||
+				                           (oldFlag == false && _flag == true))) {
 				state.UI.Show(new PvPFlagChangeEventArgs(state, _flag));
 			}
 		}

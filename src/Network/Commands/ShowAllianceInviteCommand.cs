@@ -18,10 +18,10 @@ namespace TheInfiniteBlack.Library.Network.Commands {
 				state.ShowEvent("[y]Alliance Invite Auto-Rejected");
 			}
 			else {
-				var a = state.Alliances.Get(_allianceId);
+				var alliance = state.Alliances.Get(_allianceId);
 				var accept = RequestAllianceAcceptInvite.Create();
 				var sb = new StringBuilder(100);
-				a.AppendName(sb, false);
+				alliance.AppendName(sb, false);
 				sb.Append(" invites your corporation to their Alliance!");
 				state.ShowAcceptDecline("Alliance - Invite", sb.ToString(), accept, reject);
 			}

@@ -6,7 +6,7 @@ namespace TheInfiniteBlack.Library.Network.Commands {
 	public class ShowAttackCommand : Command {
 		internal protected ShowAttackCommand(IByteBuffer input) {
 			_sourceId = input.GetInt();
-			_targetID = input.GetInt();
+			_targetId = input.GetInt();
 			// The damage is read as a short and widened to an int. For STUN the same value is
 			// passed to SetStunned.
 			_damage = input.GetShort();
@@ -14,7 +14,7 @@ namespace TheInfiniteBlack.Library.Network.Commands {
 		}
 		public override void Execute(GameState state) {
 			Entity source = state.Entities.Get<Entity>(_sourceId);
-			Entity target = state.Entities.Get<Entity>(_targetID);
+			Entity target = state.Entities.Get<Entity>(_targetId);
 			var targetCE = target as CombatEntity;
 			// The first switch changes game state and the second chooses the sound. Only
 			// CombatEntity targets change hull.
@@ -91,14 +91,14 @@ namespace TheInfiniteBlack.Library.Network.Commands {
 			if (target == null || state.MySettings == null || state.Accounts.System.CombatSound <= 0.0000001f)
 				return;
 
-			var s = SoundHelper.GetDamagedSound(target);
-			if (s == null)
+			var sound = SoundHelper.GetDamagedSound(target);
+			if (sound == null)
 				return;
 
-			state.UI.Show(new SoundEventArgs(state, s));
+			state.UI.Show(new SoundEventArgs(state, sound));
 		}
 		private readonly int _sourceId;
-		private readonly int _targetID;
+		private readonly int _targetId;
 		private readonly int _damage;
 		private readonly AttackEventType _type;
 	}

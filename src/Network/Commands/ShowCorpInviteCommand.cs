@@ -18,10 +18,10 @@ namespace TheInfiniteBlack.Library.Network.Commands {
 				state.Net.Send(reject);
 				state.ShowEvent("[y]Corporation Invite Auto-Rejected");
 			} else {
-				var c = state.Corporations.Get(_corpId);
+				var corp = state.Corporations.Get(_corpId);
 				var accept = RequestCorpAcceptInvite.Create();
 				var sb = new StringBuilder(100);
-				c.AppendName(sb, false);
+				corp.AppendName(sb, false);
 				sb.Append(" invites you to their Corporation!");
 				state.ShowAcceptDecline("Corporation - Invite", sb.ToString(), accept, reject);
 			}

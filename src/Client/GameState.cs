@@ -317,20 +317,20 @@ namespace TheInfiniteBlack.Library.Client
                 {
                     return string.Empty;
                 }
-                StringBuilder sbCS = new StringBuilder(200);
+                StringBuilder sb = new StringBuilder(200);
                 // Singular wording for one jump. For example, 3 remaining jumps render as "3 Jumps
                 // to " followed by the destination name.
                 if (_course.Count == 1)
                 {
-                    sbCS.Append("1 Jump to ");
+                    sb.Append("1 Jump to ");
                 }
                 else
                 {
-                    sbCS.Append(_course.Count);
-                    sbCS.Append(" Jumps to ");
+                    sb.Append(_course.Count);
+                    sb.Append(" Jumps to ");
                 }
-                _course.Destination.AppendName(sbCS);
-                return sbCS.ToString();
+                _course.Destination.AppendName(sb);
+                return sb.ToString();
             }
         }
 
@@ -356,9 +356,9 @@ namespace TheInfiniteBlack.Library.Client
                 {
                     return string.Empty;
                 }
-                StringBuilder sbCS = new StringBuilder(200);
-                _myFollowTarget.AppendName(sbCS, false);
-                return sbCS.ToString();
+                StringBuilder sb = new StringBuilder(200);
+                _myFollowTarget.AppendName(sb, false);
+                return sb.ToString();
             }
         }
 
@@ -390,15 +390,15 @@ namespace TheInfiniteBlack.Library.Client
                     }
                     return string.Empty;
                 }
-                StringBuilder sbCS = new StringBuilder(200);
-                _myAttackTarget.AppendName(sbCS, false);
+                StringBuilder sb = new StringBuilder(200);
+                _myAttackTarget.AppendName(sb, false);
                 if (!_attackCooldown.IsFinished)
                 {
-                    sbCS.Append(" (");
-                    sbCS.Append(_attackCooldown.RemainingSeconds.ToString("0"));
-                    sbCS.Append(")");
+                    sb.Append(" (");
+                    sb.Append(_attackCooldown.RemainingSeconds.ToString("0"));
+                    sb.Append(")");
                 }
-                return sbCS.ToString();
+                return sb.ToString();
             }
         }
 
@@ -408,11 +408,11 @@ namespace TheInfiniteBlack.Library.Client
             {
                 if (!_harvestCooldown.IsFinished)
                 {
-                    StringBuilder sbCS = new StringBuilder(200);
-                    sbCS.Append("Next Harvest in ");
-                    sbCS.Append(_harvestCooldown.RemainingSeconds.ToString("0"));
-                    sbCS.Append("s");
-                    return sbCS.ToString();
+                    StringBuilder sb = new StringBuilder(200);
+                    sb.Append("Next Harvest in ");
+                    sb.Append(_harvestCooldown.RemainingSeconds.ToString("0"));
+                    sb.Append("s");
+                    return sb.ToString();
                 }
                 // Returns null, not an empty string, when harvesting is ready.
                 return null;
@@ -881,7 +881,7 @@ namespace TheInfiniteBlack.Library.Client
                 return;
             }
             // ID 0 is handled as Earth, per the alert text.
-            if (target.ID == 0)
+            if (target.ID == GameSettings.EarthEntityID)
             {
                 ShowAlert("[y]Why would you want to destroy Earth?! You monster!");
                 return;
@@ -1461,7 +1461,7 @@ namespace TheInfiniteBlack.Library.Client
             string shipName = EntityExtensions.Name(ship);
             if (!EntityExtensions.CanBuy(ship, currency))
             {
-                string message = "The " + shipName + " can not be purchased with " + Extensions.Name(currency) + "!";
+                string message = "The " + shipName + " can not be purchased with " + CoreExtensions.Name(currency) + "!";
                 switch (currency)
                 {
                     case CurrencyType.RewardPoints:
@@ -1503,7 +1503,7 @@ namespace TheInfiniteBlack.Library.Client
                     sbCost.Append("$");
                 sbCost.Append(cost.ToString("#,0"));
                 sbCost.Append(" ");
-                sbCost.Append(Extensions.Name(currency));
+                sbCost.Append(CoreExtensions.Name(currency));
                 if (balance <= 0f)
                 {
                     sbCost.Append("!\nYou don't have any!");
@@ -1634,9 +1634,9 @@ namespace TheInfiniteBlack.Library.Client
             while (name.Contains("  "))
                 name = name.Replace("  ", " ");
             name = Util.Regex(name.Trim(), true, true, true);
-            if (name.Length > 18)
-                name = name.Substring(0, 18);
-            if (name.Length < 3)
+            if (name.Length > GameSettings.CorpNameMAX)
+                name = name.Substring(0, GameSettings.CorpNameMAX);
+            if (name.Length < GameSettings.CorpNameMIN)
             {
                 ShowPopup("'" + name + "' is too short! (3 letters minimum)", true);
                 return;
@@ -1661,9 +1661,9 @@ namespace TheInfiniteBlack.Library.Client
             while (name.Contains("  "))
                 name = name.Replace("  ", " ");
             name = Util.Regex(name.Trim(), true, true, true);
-            if (name.Length > 18)
-                name = name.Substring(0, 18);
-            if (name.Length < 3)
+            if (name.Length > GameSettings.CorpNameMAX)
+                name = name.Substring(0, GameSettings.CorpNameMAX);
+            if (name.Length < GameSettings.CorpNameMIN)
             {
                 ShowPopup("'" + name + "' is too short! (3 letters minimum)", true);
                 return;
@@ -2216,9 +2216,9 @@ namespace TheInfiniteBlack.Library.Client
         {
             // Grapples do not carry over between sectors, so every arriving combat entity and our
             // own ship are released.
-            foreach (CombatEntity item in entities.OfType<CombatEntity>())
+            foreach (CombatEntity entity in entities.OfType<CombatEntity>())
             {
-                item.Grappled = false;
+                entity.Grappled = false;
             }
             _myShip.Grappled = false;
             // Both the old and the new sector are notified before _myLoc is switched.

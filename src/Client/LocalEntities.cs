@@ -125,10 +125,10 @@ namespace TheInfiniteBlack.Library.Client
             if (value == null || _values.Contains(value))
                 return;
 
-            var ce = value as CombatEntity;
+            var combatEntity = value as CombatEntity;
             // An entity entering the list starts ungrappled whatever state it carried before.
-            if (ce != null)
-                ce.Grappled = false;
+            if (combatEntity != null)
+                combatEntity.Grappled = false;
 
             var list = new List<Entity>(_values);
 
@@ -140,10 +140,10 @@ namespace TheInfiniteBlack.Library.Client
             if (ship != null && ship.Class == ShipClass.Carrier)
             {
                 int carriers = 0;
-                foreach (var ent in list)
+                foreach (var entity in list)
                 {
-                    var ship2 = ent as Ship;
-                    if (ship2 != null && ship2.Class == ShipClass.Carrier)
+                    var listedShip = entity as Ship;
+                    if (listedShip != null && listedShip.Class == ShipClass.Carrier)
                         carriers++;
                 }
                 list.Insert(carriers, value);

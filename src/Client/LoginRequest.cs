@@ -43,28 +43,28 @@ namespace TheInfiniteBlack.Library.Client
         /// </summary>
         protected internal string GetDeviceType()
         {
-            string str = Util.Regex(DeviceOS, true, true, true).Trim();
-            while (str.Contains("  "))
-                str = str.Replace("  ", " ");
+            string os = Util.Regex(DeviceOS, true, true, true).Trim();
+            while (os.Contains("  "))
+                os = os.Replace("  ", " ");
 
-            if (str.Length > 35)
-                str = str.Substring(0, 35);
+            if (os.Length > 35)
+                os = os.Substring(0, 35);
 
-            string str2 = Util.Regex(DeviceModel, true, true, true).Trim();
-            while (str2.Contains("  "))
-                str2 = str2.Replace("  ", " ");
+            string model = Util.Regex(DeviceModel, true, true, true).Trim();
+            while (model.Contains("  "))
+                model = model.Replace("  ", " ");
 
-            if (str2.Length > 62)
-                str2 = str2.Substring(0, 62);
+            if (model.Length > 62)
+                model = model.Substring(0, 62);
 
-            string str3 = Util.Regex(DeviceName, true, true, true).Trim();
-            while (str3.Contains("  "))
-                str3 = str3.Replace("  ", " ");
+            string deviceName = Util.Regex(DeviceName, true, true, true).Trim();
+            while (deviceName.Contains("  "))
+                deviceName = deviceName.Replace("  ", " ");
 
-            if (str3.Length > 21)
-                str3 = str3.Substring(0, 21);
+            if (deviceName.Length > 21)
+                deviceName = deviceName.Substring(0, 21);
 
-            return (str + " " + str2 + " " + str3).ToLower();
+            return (os + " " + model + " " + deviceName).ToLower();
         }
         protected internal string GetDeviceID()
         {
@@ -77,16 +77,16 @@ namespace TheInfiniteBlack.Library.Client
             // fields must fit in 1024 bytes.
             INetworkData data = new RequestBuffer(-67, 0x400 /* 1024 */);
 
-            byte[] temporary = Util.ASCII.GetBytes(Name);
-            byte[] temporary2 = Util.ASCII.GetBytes(Password);
-            byte[] temporary4 = Util.ASCII.GetBytes(deviceId);
-            byte[] temporary5 = Util.ASCII.GetBytes(deviceType);
-            byte[] temporary6 = Util.ASCII.GetBytes(GameSettings.GetClientVersion(Distribution, VersionIdentity));
+            byte[] nameBytes = Util.ASCII.GetBytes(Name);
+            byte[] passwordBytes = Util.ASCII.GetBytes(Password);
+            byte[] deviceIdBytes = Util.ASCII.GetBytes(deviceId);
+            byte[] deviceTypeBytes = Util.ASCII.GetBytes(deviceType);
+            byte[] versionBytes = Util.ASCII.GetBytes(GameSettings.GetClientVersion(Distribution, VersionIdentity));
             byte[] key = new byte[0x10];
             // Only the first 16 bytes of skey are used, giving an AES-128 key. skey must hold at
             // least 16 bytes, and iv must be 16 bytes.
-            System.Buffer.BlockCopy(skey, 0, key, 0, 0x10);
-            RijndaelManaged managed = new RijndaelManaged
+            Buffer.BlockCopy(skey, 0, key, 0, 0x10);
+            RijndaelManaged rijndael = new RijndaelManaged
             {
                 Mode = CipherMode.CBC,
                 Padding = PaddingMode.PKCS7,
@@ -95,24 +95,24 @@ namespace TheInfiniteBlack.Library.Client
             };
             // Each field is encrypted on its own with the same key and IV. PKCS7 always adds
             // padding, so a 5-byte name becomes 16 bytes and a 16-byte one becomes 32.
-            temporary = managed.CreateEncryptor().TransformFinalBlock(temporary, 0, temporary.Length);
-            temporary2 = managed.CreateEncryptor().TransformFinalBlock(temporary2, 0, temporary2.Length);
-            temporary4 = managed.CreateEncryptor().TransformFinalBlock(temporary4, 0, temporary4.Length);
-            temporary5 = managed.CreateEncryptor().TransformFinalBlock(temporary5, 0, temporary5.Length);
-            temporary6 = managed.CreateEncryptor().TransformFinalBlock(temporary6, 0, temporary6.Length);
+            nameBytes = rijndael.CreateEncryptor().TransformFinalBlock(nameBytes, 0, nameBytes.Length);
+            passwordBytes = rijndael.CreateEncryptor().TransformFinalBlock(passwordBytes, 0, passwordBytes.Length);
+            deviceIdBytes = rijndael.CreateEncryptor().TransformFinalBlock(deviceIdBytes, 0, deviceIdBytes.Length);
+            deviceTypeBytes = rijndael.CreateEncryptor().TransformFinalBlock(deviceTypeBytes, 0, deviceTypeBytes.Length);
+            versionBytes = rijndael.CreateEncryptor().TransformFinalBlock(versionBytes, 0, versionBytes.Length);
 
             // All five lengths are written before any data, in the same field order, so the reader
             // can split the blocks. The order must match the server's reader.
-            data.Write((short)temporary.Length);
-            data.Write((short)temporary2.Length);
-            data.Write((short)temporary4.Length);
-            data.Write((short)temporary5.Length);
-            data.Write((short)temporary6.Length);
-            data.Write(temporary);
-            data.Write(temporary2);
-            data.Write(temporary4);
-            data.Write(temporary5);
-            data.Write(temporary6);
+            data.Write((short)nameBytes.Length);
+            data.Write((short)passwordBytes.Length);
+            data.Write((short)deviceIdBytes.Length);
+            data.Write((short)deviceTypeBytes.Length);
+            data.Write((short)versionBytes.Length);
+            data.Write(nameBytes);
+            data.Write(passwordBytes);
+            data.Write(deviceIdBytes);
+            data.Write(deviceTypeBytes);
+            data.Write(versionBytes);
             data.Write(IsNewAccount);
             data.Write(IsHardcore);
             data.Write(ServerID);

@@ -48,7 +48,7 @@ namespace TheInfiniteBlack.Library.Client
                         // picked half the time.
                         switch (RNG.R.Next(2))
                         {
-                            default: return new EventSoundEffect(Client.SoundEffectType.damaged_heteroclite_1, rate, delay);
+                            default: return new EventSoundEffect(SoundEffectType.damaged_heteroclite_1, rate, delay);
                             case 1: return new EventSoundEffect(SoundEffectType.damaged_heteroclite_2, rate, delay);
                         }
                     }
@@ -119,10 +119,10 @@ namespace TheInfiniteBlack.Library.Client
             switch (entity.Type)
             {
                 case EntityType.NPC:
-                    return new EventSoundEffect(Client.SoundEffectType.harvest, GetSoundRate(((Npc)entity).Class));
+                    return new EventSoundEffect(SoundEffectType.harvest, GetSoundRate(((Npc)entity).Class));
 
                 case EntityType.SHIP:
-                    return new EventSoundEffect(Client.SoundEffectType.harvest, GetSoundRate(((Ship)entity).Class));
+                    return new EventSoundEffect(SoundEffectType.harvest, GetSoundRate(((Ship)entity).Class));
 
                 default:
                     return null;
@@ -137,10 +137,10 @@ namespace TheInfiniteBlack.Library.Client
             switch (entity.Type)
             {
                 case EntityType.NPC:
-                    return new EventSoundEffect(Client.SoundEffectType.repair, GetSoundRate(((Npc)entity).Class));
+                    return new EventSoundEffect(SoundEffectType.repair, GetSoundRate(((Npc)entity).Class));
 
                 case EntityType.SHIP:
-                    return new EventSoundEffect(Client.SoundEffectType.repair, GetSoundRate(((Ship)entity).Class));
+                    return new EventSoundEffect(SoundEffectType.repair, GetSoundRate(((Ship)entity).Class));
 
                 default:
                     return null;
@@ -271,7 +271,7 @@ namespace TheInfiniteBlack.Library.Client
         {
             // This one jittered offset is shared by every branch below. It lies in [0, 0.08), and
             // the Hive, Stronghold and SeedWorld sounds ignore it and play at default rate.
-            float outlierChance = (float)((RNG.R.NextDouble() * .04) - (RNG.R.NextDouble() * -.04));
+            float rateJitter = (float)((RNG.R.NextDouble() * .04) - (RNG.R.NextDouble() * -.04));
 
             switch (npc)
             {
@@ -285,61 +285,61 @@ namespace TheInfiniteBlack.Library.Client
                     // Heteroclite attack sounds has equal odds.
                     switch (RNG.R.Next(3))
                     {
-                        default: return new EventSoundEffect(SoundEffectType.attack_heteroclite_1, GetSoundRate(npc) + outlierChance);
-                        case 1: return new EventSoundEffect(Client.SoundEffectType.attack_heteroclite_2, GetSoundRate(npc) + outlierChance);
-                        case 2: return new EventSoundEffect(Client.SoundEffectType.attack_heteroclite_3, GetSoundRate(npc) + outlierChance);
+                        default: return new EventSoundEffect(SoundEffectType.attack_heteroclite_1, GetSoundRate(npc) + rateJitter);
+                        case 1: return new EventSoundEffect(SoundEffectType.attack_heteroclite_2, GetSoundRate(npc) + rateJitter);
+                        case 2: return new EventSoundEffect(SoundEffectType.attack_heteroclite_3, GetSoundRate(npc) + rateJitter);
                     }
 
                 case NpcClass.Hive:
-                    return new EventSoundEffect(Client.SoundEffectType.attack_hive);
+                    return new EventSoundEffect(SoundEffectType.attack_hive);
 
                 case NpcClass.Raider:
-                    return new EventSoundEffect(Client.SoundEffectType.weapon_machine_1, GetSoundRate(npc) + outlierChance);
+                    return new EventSoundEffect(SoundEffectType.weapon_machine_1, GetSoundRate(npc) + rateJitter);
 
                 case NpcClass.Bandit:
-                    return new EventSoundEffect(Client.SoundEffectType.weapon_laser_4, GetSoundRate(npc) + outlierChance);
+                    return new EventSoundEffect(SoundEffectType.weapon_laser_4, GetSoundRate(npc) + rateJitter);
 
                 case NpcClass.Outlaw:
-                    return new EventSoundEffect(Client.SoundEffectType.weapon_machine_2, GetSoundRate(npc) + outlierChance);
+                    return new EventSoundEffect(SoundEffectType.weapon_machine_2, GetSoundRate(npc) + rateJitter);
 
                 case NpcClass.Hijacker:
-                    return new EventSoundEffect(Client.SoundEffectType.weapon_laser_2, GetSoundRate(npc) + outlierChance);
+                    return new EventSoundEffect(SoundEffectType.weapon_laser_2, GetSoundRate(npc) + rateJitter);
 
                 case NpcClass.Brigand:
-                    return new EventSoundEffect(Client.SoundEffectType.weapon_machine_3, GetSoundRate(npc) + outlierChance);
+                    return new EventSoundEffect(SoundEffectType.weapon_machine_3, GetSoundRate(npc) + rateJitter);
 
                 case NpcClass.Prowler:
-                    return new EventSoundEffect(Client.SoundEffectType.weapon_laser_3, GetSoundRate(npc) + outlierChance);
+                    return new EventSoundEffect(SoundEffectType.weapon_laser_3, GetSoundRate(npc) + rateJitter);
 
                 case NpcClass.Marauder:
-                    return new EventSoundEffect(Client.SoundEffectType.weapon_machine_4, GetSoundRate(npc) + outlierChance);
+                    return new EventSoundEffect(SoundEffectType.weapon_machine_4, GetSoundRate(npc) + rateJitter);
 
                 case NpcClass.Corsair:
-                    return new EventSoundEffect(Client.SoundEffectType.weapon_laser_7, GetSoundRate(npc) + outlierChance);
+                    return new EventSoundEffect(SoundEffectType.weapon_laser_7, GetSoundRate(npc) + rateJitter);
 
                 case NpcClass.Enforcer:
-                    return new EventSoundEffect(Client.SoundEffectType.weapon_machine_5, GetSoundRate(npc) + outlierChance);
+                    return new EventSoundEffect(SoundEffectType.weapon_machine_5, GetSoundRate(npc) + rateJitter);
 
                 case NpcClass.Stronghold:
-                    return new EventSoundEffect(Client.SoundEffectType.attack_stronghold);
+                    return new EventSoundEffect(SoundEffectType.attack_stronghold);
 
                 case NpcClass.Colonizer:
-                    return new EventSoundEffect(Client.SoundEffectType.attack_wyrd_2, GetSoundRate(npc) + outlierChance);
+                    return new EventSoundEffect(SoundEffectType.attack_wyrd_2, GetSoundRate(npc) + rateJitter);
 
                 case NpcClass.Wayfarer:
-                    return new EventSoundEffect(Client.SoundEffectType.attack_wyrd_3, GetSoundRate(npc) + outlierChance);
+                    return new EventSoundEffect(SoundEffectType.attack_wyrd_3, GetSoundRate(npc) + rateJitter);
 
                 case NpcClass.Invader:
-                    return new EventSoundEffect(Client.SoundEffectType.attack_wyrd_1, GetSoundRate(npc) + outlierChance);
+                    return new EventSoundEffect(SoundEffectType.attack_wyrd_1, GetSoundRate(npc) + rateJitter);
 
                 case NpcClass.Assassin:
-                    return new EventSoundEffect(Client.SoundEffectType.attack_wyrd_2, GetSoundRate(npc) + outlierChance);
+                    return new EventSoundEffect(SoundEffectType.attack_wyrd_2, GetSoundRate(npc) + rateJitter);
 
                 case NpcClass.Reaper:
-                    return new EventSoundEffect(Client.SoundEffectType.attack_wyrd_3, GetSoundRate(npc) + outlierChance);
+                    return new EventSoundEffect(SoundEffectType.attack_wyrd_3, GetSoundRate(npc) + rateJitter);
 
                 case NpcClass.SeedWorld:
-                    return new EventSoundEffect(Client.SoundEffectType.attack_seed_world);
+                    return new EventSoundEffect(SoundEffectType.attack_seed_world);
 
                 default:
                     return null;
@@ -547,15 +547,15 @@ namespace TheInfiniteBlack.Library.Client
 
         private static EventSoundEffect GetAttack(WeaponClass weapon)
         {
-            // The value is AttackSpeedMS() divided by 1000, so it is in seconds despite its name.
+            // The value is AttackSpeedMS() divided by 1000, so it is in seconds.
             // A missing weapon (NULL) is treated as 5 seconds rather than calling AttackSpeedMS()
             // on NULL.
-            float attackSpeedMS = weapon == WeaponClass.NULL ? 5 : weapon.AttackSpeedMS() / 1000F;
+            float attackSpeedSeconds = weapon == WeaponClass.NULL ? 5 : weapon.AttackSpeedMS() / 1000F;
             // Slower weapons play lower and faster ones higher, by 0.03 per second away from a
             // 3-second baseline. For example, 3 seconds gives 1.25, the NULL default of 5 gives
             // 1.25 - 2 * 0.03 = 1.19, and 1 second gives 1.31. There is no clamp, so a 45-second
             // weapon would reach 0.
-            float rate = 1.25F - ((attackSpeedMS - 3) * .03F);
+            float rate = 1.25F - ((attackSpeedSeconds - 3) * .03F);
 
             // Both random terms end up added, because subtracting a negative product adds it. The
             // result lies in [0, 0.08) and is never negative, so the rate only rises. For example,
